@@ -89,10 +89,9 @@ namespace Visualization.Common
                     //Report progress from 0 to 50 % for reading file
                     if (canReportProgess && i%10000 == 0)
                     {
-                        // Dividing by half the length makes loadProgress reach 1 halfway through
-                        // the loop, so with the cap at 50 the reported value stops rising after
-                        // the first half of the voxels.
-                        float loadProgress = i/(_data.Length/(float)2);
+                        // loadProgress runs from 0 towards 1 over the whole loop, so the reported
+                        // value stays below 50 until every voxel is read.
+                        float loadProgress = i/(float)_data.Length;
                         worker.ReportProgress((int) (Math.Min(loadProgress*50f, 50)));
                     }
                     
@@ -177,9 +176,8 @@ namespace Visualization.Common
                         if (canReportProgress && (counter++%10000 < 3))
                         {
                             float gradientProgress = counter/(float) _data.Length;
-                            // With counter/length reaching 1, this expression only reaches 74, so
-                            // the reported value stays below the cap of 98.
-                            worker.ReportProgress((int) Math.Min(98, (50 + (gradientProgress/2)*48)));
+                            // With counter/length reaching 1, this expression reaches the cap of 98.
+                            worker.ReportProgress((int) Math.Min(98, (50 + gradientProgress*48)));
                         }
 
 

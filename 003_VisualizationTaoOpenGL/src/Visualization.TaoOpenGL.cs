@@ -277,7 +277,7 @@ namespace Visualization.TaoOpenGL
 			Gl.glUniform1i (uniformRenderMethod, MIP);
 
 			_invRotationMatrix = Gl.glGetUniformLocation (programRay, "invRotationMat");
-			Gl.glUniformMatrix4fv (_invRotationMatrix, 1, Gl.GL_FALSE, _arcball.InvRotationMat);
+			Gl.glUniformMatrix4fv (_invRotationMatrix, 1, false, _arcball.InvRotationMat);
 
 			OGLHelper.CheckError ("Setup Shaders");
 		}
@@ -386,7 +386,7 @@ namespace Visualization.TaoOpenGL
 			Gl.glBindFramebufferEXT (Gl.GL_FRAMEBUFFER_EXT, 0);
 
 			Gl.glUseProgram (programRay);
-			Gl.glUniformMatrix4fv (_invRotationMatrix, 1, Gl.GL_FALSE, _arcball.InvRotationMat);
+			Gl.glUniformMatrix4fv (_invRotationMatrix, 1, false, _arcball.InvRotationMat);
 			DrawCube ();
 
 			if (_showBoundingBox) {
@@ -488,6 +488,8 @@ namespace Visualization.TaoOpenGL
 
 		private float[] _lightDir = new float[]{0.5f, 0, 3};
 		private float _lastSpec = 128;
+		private float _lastStepSize = 0.005f;
+		private float _lastFTBThresh = 0.1f;
 		
 		
 		private bool _showBoundingBox = false;
@@ -510,6 +512,7 @@ namespace Visualization.TaoOpenGL
 			if (uniformStepSize != NOT_INITIALIZED) {
 				Gl.glUseProgram (programRay);
 				Gl.glUniform1f (uniformStepSize, p);
+				_lastStepSize = p;
 			}
 		}
 		
@@ -517,6 +520,7 @@ namespace Visualization.TaoOpenGL
 			if (_uniformFTBThresh != NOT_INITIALIZED) {
 				Gl.glUseProgram (programRay);
 				Gl.glUniform1f (_uniformFTBThresh, f);
+				_lastFTBThresh = f;
 			}
 		}
 		
@@ -695,12 +699,12 @@ namespace Visualization.TaoOpenGL
 			Gl.glUniform1i (_uniformUsePhong, _phongEnabled?1:0);
 			
 			uniformStepSize = Gl.glGetUniformLocation (programRay, "dStepUser");
-			// Step size and threshold start at fixed values here, and are not stored by their
-			// setters, so a rebuild resets them to 0.005 and 0.1.
-			Gl.glUniform1f (uniformStepSize, 0.005f);
+			// Step size and threshold are re-sent from the values their setters stored; they
+			// start at 0.005 and 0.1.
+			Gl.glUniform1f (uniformStepSize, _lastStepSize);
 			
 			_uniformFTBThresh = Gl.glGetUniformLocation (programRay, "ftbThresh");
-			Gl.glUniform1f (_uniformFTBThresh, 0.1f);
+			Gl.glUniform1f (_uniformFTBThresh, _lastFTBThresh);
 
 			_uniformLight = Gl.glGetUniformLocation (programRay, "inLight");
 			Gl.glUniform3f (_uniformLight, _lightDir[0], _lightDir[1], _lightDir[2]);
@@ -710,7 +714,7 @@ namespace Visualization.TaoOpenGL
 			   
 			
 			_invRotationMatrix = Gl.glGetUniformLocation (programRay, "invRotationMat");
-			Gl.glUniformMatrix4fv (_invRotationMatrix, 1, Gl.GL_FALSE, _arcball.InvRotationMat);
+			Gl.glUniformMatrix4fv (_invRotationMatrix, 1, false, _arcball.InvRotationMat);
 			
 			OGLHelper.CheckError ("Setup Shaders");
 		}
@@ -785,7 +789,7 @@ namespace Visualization.TaoOpenGL
 			Gl.glUseProgram (programRay);
 			// The inverse rotation is re-sent every frame because the arcball changes it on mouse
 			// drag; the value set in SetupShaders is only the starting one.
-			Gl.glUniformMatrix4fv(_invRotationMatrix, 1, Gl.GL_FALSE, _arcball.InvRotationMat);
+			Gl.glUniformMatrix4fv(_invRotationMatrix, 1, false, _arcball.InvRotationMat);
 			Gl.glCallList (_colorCubeList);
 			
 			

@@ -353,7 +353,11 @@ namespace Visulaization.BaseGUI
         public TransferFunction TransferFunction
         {
             get { return _control.transferFunctionControl.TransferFunction; }
-            set { _control.transferFunctionControl.TransferFunction = value; }
+            set
+            {
+                _control.transferFunctionControl.TransferFunction = value;
+                _control.transferFunctionControl.FireTransFuncUpdate();
+            }
         }
     }
 }

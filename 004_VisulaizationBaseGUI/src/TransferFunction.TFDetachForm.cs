@@ -138,8 +138,10 @@ namespace Visulaization.BaseGUI
 
         public static void SetHistogram(Histogram h)
         {
-            if ((_detachForm != null && !_detachForm.IsDisposed))
+            // The control's Histogram setter calls back here, so only a new histogram is set.
+            if ((_detachForm != null && !_detachForm.IsDisposed) && _detachForm._transferFunctionControl.Histogram != h)
             {
+                _detachForm._transferFunctionControl.Histogram = h;
             }
         }
 

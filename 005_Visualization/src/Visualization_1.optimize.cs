@@ -24,6 +24,8 @@ namespace Visualization {
             this._backgroundWorker = this._frame._backgroundWorker;
             this._baseUI = new BaseUserInterfaceController();
             this._frame.Controls.Add(_baseUI.Control);
+            // Docked last, so the filling control takes the room the menu and status bar leave.
+            _baseUI.Control.BringToFront();
 
             this.AddEventHandler();
         }
@@ -48,6 +50,7 @@ namespace Visualization {
             this._frame._menuItemTestRender.Click += this.OnMenuItemView_Click;
             this._frame._menuItemLoadTF.Click += this.OnMenuTransFuncLoad_Click;
             this._frame._menuItemSaveTF.Click += OnMenuItemSaveTF_Click;
+            this._frame._menuItemClearTF.Click += OnMenuItemClearTF_Click;
             this._frame._detachMenuITem.Click += _detachMenuITem_Click;
             this._backgroundWorker.DoWork += OnBackgroundWorker_DoWork;
             this._backgroundWorker.ProgressChanged += OnBackgroundWorker_ProgressChanged;
@@ -191,6 +194,13 @@ namespace Visualization {
         }
         private void OnMenuItemSaveTF_Click(object sender, EventArgs e) {
             SaveTransferFunctionDialog();
+        }
+        private void OnMenuItemClearTF_Click(object sender, EventArgs e) {
+            // Clears the shared function in place, as the editor's clear does, and hands it back
+            // so the editor and the view update.
+            TransferFunction function = _baseUI.TransferFunction;
+            function.Clear();
+            _baseUI.TransferFunction = function;
         }
         private void OnMenuTransFuncLoad_Click(object sender, EventArgs e) {
             LoadTransferFunctionDialog();
