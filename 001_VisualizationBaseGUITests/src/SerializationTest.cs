@@ -56,6 +56,20 @@ namespace Visualization.BaseGUI.Tests
             Assert.IsTrue(test);
         }
 
+        [Test]
+        public void AFileThatIsNotATransferFunctionIsRefusedWithItsReason()
+        {
+            TransferFunction readFunct;
+            string errorMsg = "";
+            File.WriteAllText("notxml.xml", "this is no transfer function");
+            Assert.IsFalse(TransferFunction.LoadTransferFunction("notxml.xml", out readFunct, ref errorMsg));
+            StringAssert.DoesNotContain("valid TransferFunction", errorMsg);
+            Assert.IsNotEmpty(errorMsg);
 
+            // Well-formed, but with a point and no colour for it.
+            File.WriteAllText("uneven.xml", "<transferFunction><Points><PointF><X>0.5</X><Y>0.5</Y></PointF></Points></transferFunction>");
+            Assert.IsFalse(TransferFunction.LoadTransferFunction("uneven.xml", out readFunct, ref errorMsg));
+            Assert.AreEqual("The loaded file does not contain a valid TransferFunction.", errorMsg);
+        }
     }
 }

@@ -239,9 +239,9 @@ namespace Visualization.Common
         {
             get
             {
-                // If there is no backslash, LastIndexOf returns -1 and the whole string is
-                // returned.
-                int filenameIndex = _fileName.LastIndexOf(@"\");
+                // If there is no backslash or slash, LastIndexOfAny returns -1 and the whole
+                // string is returned.
+                int filenameIndex = _fileName.LastIndexOfAny(new[] { '\\', '/' });
                 return _fileName.Substring(filenameIndex + 1); // without backslash                
             }
         }

@@ -158,6 +158,8 @@ namespace Visualization {
             // first.
             this._frame._toolPopUp.DropDownItems.Clear();
             this._frame._toolPopUp.DropDownItems.Add(item);
+            // The designer hides the Data Sets button until there is a data set to list.
+            this._frame._toolPopUp.Enabled = this._frame._toolPopUp.Visible = true;
             item.CheckState = CheckState.Checked;
             item.CheckOnClick = true;
             item.Name = file.FileNameFullPath;
@@ -243,7 +245,7 @@ namespace Visualization {
                 string fileName = this._frame._openFileDialog.FileName;
                 // The file name without its directory is kept for the status texts shown during
                 // loading.
-                int index = fileName.LastIndexOf("\\");
+                int index = fileName.LastIndexOfAny(new[] { '\\', '/' });
                 _currrentFileName = fileName.Substring(index+1);
                 this._frame._statusLabel.Text = string.Format("Loading File: '{0}'",_currrentFileName);
                 // RunWorkerAsync throws if a load is still running, so opening a second file

@@ -1,0 +1,125 @@
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using NUnit.Framework;
+using Visulaization.BaseGUI;
+
+namespace Visualization.BaseGUI.Tests
+{
+    /// <summary>
+    /// The main window's jobs; File > Exit comes last, as it closes the shared window.
+    /// </summary>
+    [TestFixture, Order(2)]
+    public class ProgramTest
+    {
+        private VisLUFrame _frame;
+        private BaseUserInterface _ui;
+
+        [SetUp]
+        public void Start()
+        {
+            TestVolume.StartProgram();
+            _frame = TestVolume.Frame;
+            _ui = TestVolume.UI;
+            _frame._menuItemSlicing.PerformClick();
+            _frame._menuItemClearTF.PerformClick();
+        }
+
+        internal static void DoubleClick(Control control, int x, int y)
+        {
+            typeof(Control).GetMethod("OnMouseDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 2, x, y, 0) });
+        }
+
+        [Test, Order(1)]
+        public void StartShowsTheMainWindow()
+        {
+            Assert.AreEqual("Visualization LU1", _frame.Text);
+            Assert.AreEqual("No File Loaded.", _frame._statusLabel.Text);
+            Assert.AreSame(_ui, _frame.Controls.OfType<BaseUserInterface>().Single());
+            Assert.IsTrue(_ui._groupBoxSlicing.Visible);
+            Assert.IsFalse(_ui._groupBoxRay.Visible);
+            Assert.IsNotNull(_frame.Icon);
+        }
+
+        [Test, Order(2)]
+        public void OpeningAFileShowsItsNameHistogramAndVolume()
+        {
+            Bitmap before = TestVolume.View();
+            TestVolume.Open("DataFiles/ball32.dat");
+
+            Assert.AreEqual("ball32.dat", _frame._statusLabel.Text);
+            Assert.AreEqual(100, _frame._progressBar.Value);
+            Assert.IsNotNull(_ui.transferFunctionControl.Histogram);
+            Assert.IsTrue(_frame._toolPopUp.Visible);
+            Assert.AreEqual("ball32.dat", _frame._toolPopUp.DropDownItems[0].Text);
+            Assert.Greater(TestVolume.CountDifferent(before, TestVolume.View()), 100);
+        }
+
+        [Test]
+        public void ScreenshotSavesTheDrawnFrame()
+        {
+            TestVolume.Open("DataFiles/ball32.dat");
+            Bitmap shot = TestVolume.View();
+            shot.Save("shot.png", ImageFormat.Png);
+
+            using (var saved = new Bitmap("shot.png"))
+            {
+                Assert.AreEqual(0, TestVolume.CountDifferent(shot, saved));
+                Assert.Greater(TestVolume.CountPixels(saved, c => c.R > 50), 100);
+            }
+        }
+
+        [Test]
+        public void EditingTheFunctionRecoloursTheView()
+        {
+            TestVolume.Open("DataFiles/ball32.dat");
+            Bitmap before = TestVolume.View();
+            var editor = _ui.transferFunctionControl;
+            DoubleClick(editor, editor.Width / 2, 0);
+
+            Assert.AreEqual(1, editor.TransferFunction.Count);
+            Assert.Greater(TestVolume.CountDifferent(before, TestVolume.View()), 100);
+        }
+
+        [Test]
+        public void ClearFromTheMenuEmptiesTheFunctionAndResetsTheView()
+        {
+            TestVolume.Open("DataFiles/ball32.dat");
+            Bitmap plain = TestVolume.View();
+            var editor = _ui.transferFunctionControl;
+            DoubleClick(editor, editor.Width / 2, 0);
+            Assert.Greater(TestVolume.CountDifferent(plain, TestVolume.View()), 100);
+
+            _frame._menuItemClearTF.PerformClick();
+            Assert.AreEqual(0, editor.TransferFunction.Count);
+            Assert.AreEqual(0, TestVolume.CountDifferent(plain, TestVolume.View()));
+        }
+
+        [Test]
+        public void DetachedEditorEditsTheSameFunctionAndFollowsTheHistogram()
+        {
+            _frame._detachMenuITem.PerformClick();
+            TFDetachForm form = Application.OpenForms.OfType<TFDetachForm>().Single();
+            var detached = (TransferFunctionControl)form._splitContainer.Panel1.Controls[0];
+            Assert.AreSame(_ui.transferFunctionControl.TransferFunction, detached.TransferFunction);
+
+            DoubleClick(detached, detached.Width / 3, 10);
+            Assert.AreEqual(1, _ui.transferFunctionControl.TransferFunction.Count);
+
+            TestVolume.Open("DataFiles/ball32.dat");
+            Assert.IsNotNull(detached.Histogram);
+            Assert.AreSame(_ui.transferFunctionControl.Histogram, detached.Histogram);
+            form.Close();
+        }
+
+        [Test, Order(int.MaxValue)]
+        public void ExitClosesTheWindow()
+        {
+            _frame._exitMenuItem.PerformClick();
+            Assert.IsTrue(_frame.IsDisposed);
+        }
+    }
+}

@@ -1,0 +1,172 @@
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using NUnit.Framework;
+using Visualization.Common;
+using Visulaization.BaseGUI;
+
+namespace Visualization.BaseGUI.Tests
+{
+    /// <summary>
+    /// The three views through BaseUserInterfaceController, on a ball of density 1 at its centre
+    /// falling to 0 at its rim.
+    /// </summary>
+    [TestFixture, Order(1)]
+    public class RendererTest
+    {
+        private BaseUserInterfaceController _controller;
+        private BaseUserInterface _ui;
+
+        [SetUp]
+        public void Start()
+        {
+            TestVolume.StartProgram();
+            _controller = TestVolume.Controller;
+            _ui = TestVolume.UI;
+            _controller.ShowSlicing = true;
+            _controller.TransferFunction = new TransferFunction();
+        }
+
+        private void Load()
+        {
+            DatFile file = new DatFile("DataFiles/ball32.dat");
+            Assert.IsTrue(file.ReadFromFile());
+            _controller.AddDatFile(file);
+        }
+
+        private static Bitmap View()
+        {
+            return TestVolume.View();
+        }
+
+        /// <summary>
+        /// Red, fully opaque at density 0.5; the controller adds transparent black at 0 and 1.
+        /// </summary>
+        private static TransferFunction RedAtHalf()
+        {
+            var function = new TransferFunction();
+            function.Add(new PointF(0.5f, 0), Color.Red);
+            return function;
+        }
+
+        private static bool IsRed(Color c)
+        {
+            return c.R > 100 && c.G < 30 && c.B < 30;
+        }
+
+        [Test]
+        public void SlicesAreColouredByTheFunctionAndFollowTheSliders()
+        {
+            Load();
+            Bitmap grey = View();
+            Assert.AreEqual(0, TestVolume.CountPixels(grey, IsRed));
+
+            _controller.TransferFunction = RedAtHalf();
+            Bitmap red = View();
+            Assert.Greater(TestVolume.CountPixels(red, IsRed), 100);
+
+            _ui._sliderX.Value = 100;
+            Assert.Greater(TestVolume.CountDifferent(red, View()), 100);
+
+            _ui._checkBoxGrid.Checked = true;
+            Bitmap grid = View();
+            Assert.Greater(TestVolume.CountPixels(grid, c => c.R == c.G && c.G == c.B && c.R > 100), 50);
+        }
+
+        [Test]
+        public void EachRayCastingMethodGivesItsOwnImage()
+        {
+            Load();
+            _controller.TransferFunction = RedAtHalf();
+            _controller.ShowSlicing = false;
+            Assert.IsTrue(_ui._groupBoxRay.Visible);
+
+            var images = new[] { _ui._radioMIP, _ui._radioFTB, _ui._radioAVG, _ui._radioFirstHit }.Select(radio =>
+            {
+                radio.PerformClick();
+                Bitmap image = View();
+                Assert.Greater(TestVolume.CountPixels(image, c => c.R > 30), 100, radio.Text);
+                return image;
+            }).ToList();
+            for (int i = 0; i < images.Count; i++)
+                for (int j = i + 1; j < images.Count; j++)
+                    Assert.Greater(TestVolume.CountDifferent(images[i], images[j]), 100, "{0} and {1}", i, j);
+            Assert.IsFalse(_ui._numericStepSize.Enabled);
+
+            _ui._checkBoxPhong.Checked = false;
+            Assert.Greater(TestVolume.CountDifferent(images[3], View()), 100);
+        }
+
+        [Test]
+        public void ANewFileKeepsTheThresholdTheSpinnerShows()
+        {
+            Load();
+            _controller.ShowSlicing = false;
+            _ui._numericFTBThresh.Value = 0.5m;
+            Bitmap before = View();
+
+            Load();
+            Assert.AreEqual(0, TestVolume.CountDifferent(before, View()));
+        }
+
+        private void Mouse(string handler, MouseButtons button, int x, int y, int delta)
+        {
+            typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(_ui._oglViewPort, new object[] { new MouseEventArgs(button, 1, x, y, delta) });
+        }
+
+        private void Drag(MouseButtons button)
+        {
+            Mouse("OnMouseDown", button, 300, 200, 0);
+            Mouse("OnMouseMove", button, 360, 240, 0);
+            Mouse("OnMouseUp", button, 360, 240, 0);
+        }
+
+        [Test]
+        public void MouseMovesTheViewAndResetViewRestoresIt()
+        {
+            Load();
+            _controller.TransferFunction = RedAtHalf();
+            _controller.ShowSlicing = false;
+            Bitmap start = View();
+
+            Drag(MouseButtons.Left);
+            Bitmap rotated = View();
+            Assert.Greater(TestVolume.CountDifferent(start, rotated), 100);
+            Drag(MouseButtons.Middle);
+            Bitmap panned = View();
+            Assert.Greater(TestVolume.CountDifferent(rotated, panned), 100);
+            Mouse("OnMouseWheel", MouseButtons.None, 300, 200, 1200);
+            Assert.Greater(TestVolume.CountDifferent(panned, View()), 100);
+
+            _ui._buttonResetView.PerformClick();
+            Assert.AreEqual(0, TestVolume.CountDifferent(start, View()));
+
+            _ui._checkBoxBounding.GetType().GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(_ui._checkBoxBounding, new object[] { System.EventArgs.Empty });
+            Assert.IsTrue(_ui._checkBoxBounding.Checked);
+            _ui._checkBoxAxis.Checked = true;
+            Bitmap boxed = View();
+            Assert.Greater(TestVolume.CountDifferent(start, boxed), 100);
+        }
+
+        [Test]
+        public void TestRenderShowsAPhongLitObjectAndSlicingComesBack()
+        {
+            Load();
+            Bitmap slices = View();
+            _controller.TestRender = true;
+            Bitmap image = View();
+            Color background = image.GetPixel(0, 0);
+            var lit = Enumerable.Range(0, image.Width * image.Height / 16)
+                .Select(i => image.GetPixel(i * 4 % image.Width, i * 4 / image.Width * 4))
+                .Where(c => c != background).Select(c => c.R + c.G + c.B).ToList();
+            Assert.Greater(lit.Count, 100);
+            Assert.Greater(lit.Max(), 1.5 * lit.Average());
+
+            _controller.ShowSlicing = true;
+            Assert.AreEqual(0, TestVolume.CountDifferent(slices, View()));
+        }
+    }
+}
