@@ -69,6 +69,9 @@ namespace Tao.Platform.Windows
             MakeCurrent();
         }
 
+        /// <summary>
+        /// Whether each paint waits for GL to finish before it reads the frame back.
+        /// </summary>
         public bool AutoFinish
         {
             get { return _autoFinish; }
@@ -128,7 +131,8 @@ namespace Tao.Platform.Windows
             if (_context != IntPtr.Zero && Width > 0 && Height > 0)
             {
                 MakeCurrent();
-                glFinish();
+                if (_autoFinish)
+                    glFinish();
                 using (Bitmap frame = new Bitmap(_pbufferSize.Width, _pbufferSize.Height, PixelFormat.Format32bppRgb))
                 {
                     BitmapData data = frame.LockBits(new Rectangle(Point.Empty, frame.Size), ImageLockMode.WriteOnly, PixelFormat.Format32bppRgb);
