@@ -35,11 +35,6 @@ namespace Visualization.BaseGUI.Tests
             _controller.AddDatFile(file);
         }
 
-        private static Bitmap View()
-        {
-            return TestVolume.View();
-        }
-
         /// <summary>
         /// Red, fully opaque at density 0.5; the controller adds transparent black at 0 and 1.
         /// </summary>
@@ -59,18 +54,18 @@ namespace Visualization.BaseGUI.Tests
         public void SlicesAreColouredByTheFunctionAndFollowTheSliders()
         {
             Load();
-            Bitmap grey = View();
+            Bitmap grey = TestVolume.View();
             Assert.AreEqual(0, TestVolume.CountPixels(grey, IsRed));
 
             _controller.TransferFunction = RedAtHalf();
-            Bitmap red = View();
+            Bitmap red = TestVolume.View();
             Assert.Greater(TestVolume.CountPixels(red, IsRed), 100);
 
             _ui._sliderX.Value = 100;
-            Assert.Greater(TestVolume.CountDifferent(red, View()), 100);
+            Assert.Greater(TestVolume.CountDifferent(red, TestVolume.View()), 100);
 
             _ui._checkBoxGrid.Checked = true;
-            Bitmap grid = View();
+            Bitmap grid = TestVolume.View();
             Assert.Greater(TestVolume.CountPixels(grid, c => c.R == c.G && c.G == c.B && c.R > 100), 50);
         }
 
@@ -85,7 +80,7 @@ namespace Visualization.BaseGUI.Tests
             var images = new[] { _ui._radioMIP, _ui._radioFTB, _ui._radioAVG, _ui._radioFirstHit }.Select(radio =>
             {
                 radio.PerformClick();
-                Bitmap image = View();
+                Bitmap image = TestVolume.View();
                 Assert.Greater(TestVolume.CountPixels(image, c => c.R > 30), 100, radio.Text);
                 return image;
             }).ToList();
@@ -95,7 +90,7 @@ namespace Visualization.BaseGUI.Tests
             Assert.IsFalse(_ui._numericStepSize.Enabled);
 
             _ui._checkBoxPhong.Checked = false;
-            Assert.Greater(TestVolume.CountDifferent(images[3], View()), 100);
+            Assert.Greater(TestVolume.CountDifferent(images[3], TestVolume.View()), 100);
         }
 
         [Test]
@@ -104,10 +99,10 @@ namespace Visualization.BaseGUI.Tests
             Load();
             _controller.ShowSlicing = false;
             _ui._numericFTBThresh.Value = 0.5m;
-            Bitmap before = View();
+            Bitmap before = TestVolume.View();
 
             Load();
-            Assert.AreEqual(0, TestVolume.CountDifferent(before, View()));
+            Assert.AreEqual(0, TestVolume.CountDifferent(before, TestVolume.View()));
         }
 
         private void Mouse(string handler, MouseButtons button, int x, int y, int delta)
@@ -129,25 +124,25 @@ namespace Visualization.BaseGUI.Tests
             Load();
             _controller.TransferFunction = RedAtHalf();
             _controller.ShowSlicing = false;
-            Bitmap start = View();
+            Bitmap start = TestVolume.View();
 
             Drag(MouseButtons.Left);
-            Bitmap rotated = View();
+            Bitmap rotated = TestVolume.View();
             Assert.Greater(TestVolume.CountDifferent(start, rotated), 100);
             Drag(MouseButtons.Middle);
-            Bitmap panned = View();
+            Bitmap panned = TestVolume.View();
             Assert.Greater(TestVolume.CountDifferent(rotated, panned), 100);
             Mouse("OnMouseWheel", MouseButtons.None, 300, 200, 1200);
-            Assert.Greater(TestVolume.CountDifferent(panned, View()), 100);
+            Assert.Greater(TestVolume.CountDifferent(panned, TestVolume.View()), 100);
 
             _ui._buttonResetView.PerformClick();
-            Assert.AreEqual(0, TestVolume.CountDifferent(start, View()));
+            Assert.AreEqual(0, TestVolume.CountDifferent(start, TestVolume.View()));
 
             _ui._checkBoxBounding.GetType().GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(_ui._checkBoxBounding, new object[] { System.EventArgs.Empty });
             Assert.IsTrue(_ui._checkBoxBounding.Checked);
             _ui._checkBoxAxis.Checked = true;
-            Bitmap boxed = View();
+            Bitmap boxed = TestVolume.View();
             Assert.Greater(TestVolume.CountDifferent(start, boxed), 100);
         }
 
@@ -155,9 +150,9 @@ namespace Visualization.BaseGUI.Tests
         public void TestRenderShowsAPhongLitObjectAndSlicingComesBack()
         {
             Load();
-            Bitmap slices = View();
+            Bitmap slices = TestVolume.View();
             _controller.TestRender = true;
-            Bitmap image = View();
+            Bitmap image = TestVolume.View();
             Color background = image.GetPixel(0, 0);
             var lit = Enumerable.Range(0, image.Width * image.Height / 16)
                 .Select(i => image.GetPixel(i * 4 % image.Width, i * 4 / image.Width * 4))
@@ -166,7 +161,7 @@ namespace Visualization.BaseGUI.Tests
             Assert.Greater(lit.Max(), 1.5 * lit.Average());
 
             _controller.ShowSlicing = true;
-            Assert.AreEqual(0, TestVolume.CountDifferent(slices, View()));
+            Assert.AreEqual(0, TestVolume.CountDifferent(slices, TestVolume.View()));
         }
     }
 }

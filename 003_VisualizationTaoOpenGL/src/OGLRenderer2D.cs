@@ -12,6 +12,8 @@ namespace Visualization.TaoOpenGL
 		private const string VERTEX_SHADER_SLICE = @"shader\slice.vert";
 		private const string FRAGMENT_SHADER_SLICE = @"shader\slice.frag";
 		private const int GRID_LINES = 10;
+		// The slice quad's corners, across and up, counter-clockwise.
+		private static readonly float[] corners = { 0, 0, 1, 0, 1, 1, 0, 1 };
 
 		private int _programSlice = NOT_INITIALIZED;
 		private float[] _slices = DEFAULT_SLICES;
@@ -83,14 +85,12 @@ namespace Visualization.TaoOpenGL
 		public override void CleanUp ()
 		{
 			Gl.glUseProgram (0);
-			Gl.glViewport (0, 0, Width, Height);
 			Gl.glClear (Gl.GL_COLOR_BUFFER_BIT);
 			OGLHelper.CheckError ("Renderer2D CleanUp");
 		}
 
 		public override void Render ()
 		{
-			Gl.glViewport (0, 0, Width, Height);
 			Gl.glClear (Gl.GL_COLOR_BUFFER_BIT);
 			if (!_viewPort.FileLoaded || _programSlice == NOT_INITIALIZED)
 				return;
@@ -112,7 +112,6 @@ namespace Visualization.TaoOpenGL
 
 				Gl.glUseProgram (_programSlice);
 				Gl.glBegin (Gl.GL_QUADS);
-				float[] corners = { 0, 0, 1, 0, 1, 1, 0, 1 };
 				for (int c = 0; c < 8; c += 2) {
 					float[] coord = new float[3];
 					coord [axis] = _slices [axis] * tex [axis];
@@ -127,6 +126,7 @@ namespace Visualization.TaoOpenGL
 				if (_showGrid)
 					DrawGrid (w, h);
 			}
+			// Back to the whole control, as SetupMatrices left it.
 			Gl.glViewport (0, 0, Width, Height);
 			OGLHelper.CheckError ("Render 2D");
 		}

@@ -6,9 +6,9 @@ namespace Visualization.TaoOpenGL
 {
 	/// <summary>
 	/// Test renderer: a GLUT teapot lit per pixel with Phong shading. It needs no loaded file and
-	/// draws only while GLUT could be initialised.
+	/// draws only while GLUT could be initialised; its projection is the test renderer's.
 	/// </summary>
-	public class OGLRendererPhong : IRenderer
+	public class OGLRendererPhong : OGLTestRenderer
 	{
 		private const string VERTEX_SHADER_PHONG = @"shader\phong.vert";
 		private const string FRAGMENT_SHADER_PHONG = @"shader\phong.frag";
@@ -31,17 +31,6 @@ namespace Visualization.TaoOpenGL
 				_programPhong = OGLHelper.LoadShaders (VERTEX_SHADER_PHONG, FRAGMENT_SHADER_PHONG);
 			}
 			OGLHelper.CheckError ("Init RendererPhong");
-		}
-
-		public override void SetupMatrices ()
-		{
-			int nHeight = (Height == 0 ? 1 : Height);
-			Gl.glViewport (0, 0, Width, nHeight);
-			Gl.glMatrixMode (Gl.GL_PROJECTION);
-			Gl.glLoadIdentity ();
-			Glu.gluPerspective (45, (double) Width / nHeight, 0.1, 100);
-			Gl.glMatrixMode (Gl.GL_MODELVIEW);
-			Gl.glLoadIdentity ();
 		}
 
 		public override void CleanUp ()
