@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -56,6 +57,47 @@ namespace Visualization.BaseGUI.Tests
             Assert.IsTrue(_frame._toolPopUp.Visible);
             Assert.AreEqual("ball32.dat", _frame._toolPopUp.DropDownItems[0].Text);
             Assert.Greater(TestVolume.CountDifferent(before, TestVolume.View()), 100);
+        }
+
+        [Test]
+        public void AFailedLoadKeepsTheVolumeAndResetsTheStatus()
+        {
+            TestVolume.Open("DataFiles/ball32.dat");
+            DoubleClick(_ui.transferFunctionControl, _ui.transferFunctionControl.Width / 2, 10);
+            Bitmap before = TestVolume.View();
+            File.WriteAllBytes("DataFiles/half.dat", File.ReadAllBytes("DataFiles/ball32.dat").Take(32000).ToArray());
+
+            Assert.IsTrue(TestVolume.Open("DataFiles/half.dat"));
+            Assert.AreEqual("No File Loaded.", _frame._statusLabel.Text);
+            Assert.AreEqual(0, _frame._progressBar.Value);
+            Assert.AreEqual(0, TestVolume.CountDifferent(before, TestVolume.View()));
+        }
+
+        private static Bitmap PaintStrip(Panel strip, Rectangle clip)
+        {
+            var image = new Bitmap(strip.Width, strip.Height);
+            using (Graphics g = Graphics.FromImage(image))
+            {
+                g.SetClip(clip);
+                typeof(Control).GetMethod("OnPaint", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(strip, new object[] { new PaintEventArgs(g, clip) });
+            }
+            return image;
+        }
+
+        [Test]
+        public void TheColourStripPaintsAnyPartAsTheWholeStripShowsIt()
+        {
+            var editor = _ui.transferFunctionControl;
+            DoubleClick(editor, editor.Width / 4, 10);
+            DoubleClick(editor, editor.Width * 3 / 4, 10);
+            Bitmap whole = PaintStrip(_ui._colorPanel, _ui._colorPanel.ClientRectangle);
+            Rectangle part = new Rectangle(editor.Width / 2, 0, editor.Width / 3, _ui._colorPanel.Height);
+            Bitmap partly = PaintStrip(_ui._colorPanel, part);
+
+            Assert.DoesNotThrow(() => PaintStrip(_ui._colorPanel, Rectangle.Empty));
+            for (int x = part.Left; x < part.Right; x++)
+                Assert.AreEqual(whole.GetPixel(x, part.Height / 2), partly.GetPixel(x, part.Height / 2), "x = " + x);
         }
 
         [Test]

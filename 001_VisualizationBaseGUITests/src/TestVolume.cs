@@ -100,17 +100,28 @@ namespace Visualization.BaseGUI.Tests
         }
 
         /// <summary>
-        /// Runs the frame's worker on a file as the Open menu does after its dialog.
+        /// Runs the frame's worker on a file as the Open menu does after its dialog, and closes
+        /// the message box a failed load shows from the worker; tells whether one showed.
         /// </summary>
-        public static void Open(string path)
+        public static bool Open(string path)
         {
             VisLUFrame frame = Frame;
-            bool completed = false;
+            bool completed = false, message = false;
             RunWorkerCompletedEventHandler handler = (s, e) => completed = true;
             frame._backgroundWorker.RunWorkerCompleted += handler;
             frame._backgroundWorker.RunWorkerAsync(path);
-            Pump(() => completed);
+            Pump(() =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().ToList())
+                    if (box.GetType().Name == "MessageBoxForm" && box.Visible)
+                    {
+                        message = true;
+                        box.Invoke((MethodInvoker)box.Close);
+                    }
+                return completed;
+            });
             frame._backgroundWorker.RunWorkerCompleted -= handler;
+            return message;
         }
 
         public static int CountDifferent(Bitmap a, Bitmap b)

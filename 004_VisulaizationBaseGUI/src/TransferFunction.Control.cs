@@ -597,10 +597,12 @@ namespace Visulaization.BaseGUI
         {
             if (_transFunc.Count > 0)
             {
-                Rectangle r1 = e.ClipRectangle;
+                // The gradient spans the whole panel; the paint's clip keeps it to the part being
+                // repainted.
+                Rectangle r1 = _colorPanel.ClientRectangle;
                 Graphics g = e.Graphics;
 
-                int w2 = e.ClipRectangle.Width + 1;
+                int w2 = r1.Width + 1;
 
                 g.SmoothingMode = SmoothingMode.HighQuality;
                 // Maps each point to a pixel X across the panel width plus one, so pointArray and

@@ -148,6 +148,7 @@ namespace Visualization {
             // Also covers a worker exception: reading e.Result then throws, so a faulted run is
             // not handled here.
             if (!(e.Result is DatFile)) {
+                    ResetStatusBar();
                     return;
             }
             DatFile file = (DatFile)e.Result;
