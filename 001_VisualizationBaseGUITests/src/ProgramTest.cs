@@ -157,6 +157,35 @@ namespace Visualization.BaseGUI.Tests
             form.Close();
         }
 
+        [Test]
+        public void AnEditInTheDetachedEditorKeepsTheMainHistogram()
+        {
+            TestVolume.Open("DataFiles/ball32.dat");
+            var editor = _ui.transferFunctionControl;
+            Bitmap before = PaintHistogram(editor);
+            _frame._detachMenuITem.PerformClick();
+            TFDetachForm form = Application.OpenForms.OfType<TFDetachForm>().Single();
+            var detached = (TransferFunctionControl)form._splitContainer.Panel1.Controls[0];
+            Assert.AreNotEqual(editor.Width, detached.Width);
+
+            DoubleClick(detached, detached.Width / 2, 10);
+            detached.Refresh();
+            Bitmap after = PaintHistogram(editor);
+            form.Close();
+
+            Assert.Greater(TestVolume.CountPixels(before, c => c.A > 0), 100);
+            Assert.AreEqual(0, TestVolume.CountDifferent(before, after));
+        }
+
+        private static Bitmap PaintHistogram(TransferFunctionControl editor)
+        {
+            var image = new Bitmap(editor.Width, editor.Height);
+            using (Graphics g = Graphics.FromImage(image))
+                typeof(TransferFunctionControl).GetMethod("DrawHistogramm", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(editor, new object[] { g });
+            return image;
+        }
+
         [Test, Order(int.MaxValue)]
         public void ExitClosesTheWindow()
         {

@@ -275,10 +275,11 @@ namespace Visulaization.BaseGUI
         {
             if(_histogram==null) return;
 
-            // Regrouping the histogram is done only when the width changes, giving one group per
-            // pixel column; the Histogram setter forces a regroup by resetting the width to
-            // int.MinValue.
-            if (_oldHistWidth != Size.Width)
+            // Regrouping the histogram is done when the width changes or when the other editor
+            // sharing the histogram object (main or detached) last grouped it to its own width,
+            // giving one group per pixel column; the Histogram setter forces a regroup by resetting
+            // the width to int.MinValue.
+            if (_oldHistWidth != Size.Width || _histogram.MaximumGroup != Size.Width)
             {
                 _histogram.CreateEqualGrouping(Size.Width);
                 _oldHistWidth = Size.Width;
