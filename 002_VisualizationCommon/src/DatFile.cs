@@ -64,11 +64,13 @@ namespace Visualization.Common
             }
 
             // Create BinaryReader on the 16-bit little-endian file
-            BinaryReader lReader = new BinaryReader(File.Open(this._fileName,FileMode.Open));
+            BinaryReader lReader = new BinaryReader(File.Open(this._fileName,FileMode.Open,FileAccess.Read,FileShare.Read));
             try
             {
                 // Get byte[] data of first 6 bytes, which contain the three dimensions
                 byte[] ldimBytes = lReader.ReadBytes(6);
+                if (ldimBytes.Length < 6)
+                    throw new EndOfStreamException();
                 // Reconstruct 16-bit dimensions
                 _sizeX = ldimBytes[0] | (ldimBytes[1] << 8);
                 _sizeY = ldimBytes[2] | (ldimBytes[3] << 8);
@@ -103,8 +105,8 @@ namespace Visualization.Common
             }
             catch (EndOfStreamException e)
             {
-                // A file shorter than its header promises ends up here, leaving the arrays partly
-                // filled.
+                // A file shorter than its header, or than the voxels its header promises, ends up
+                // here, leaving the arrays partly filled.
                 Console.WriteLine("{0} caught and ignored.", e.GetType().Name);
                 success = false;
             }
@@ -306,17 +308,16 @@ namespace Visualization.Common
                 }
 
                 int v = 0;
-                // The array size comes from the voxel count, while the loop writes 32768 RGBA
-                // entries, so it needs at least 8192 voxels to fit.
+                // One RGBA entry per voxel.
                 byte[] data = new byte[this._data.Length * 4];
-                for (int i = 0; i <= short.MaxValue; i++)
+                for (int i = 0; i < this._data.Length; i++)
                 {
 
-                    // Entries below 384 are red, entries above 384 are blue, and entry 384 alone
-                    // is black. Alpha is always 255.
-                    data[v++] = (byte)((i < 384) ? 0xFF : 0x00);
+                    // Voxels below raw density 384 are red, those above 384 are blue, and those at
+                    // 384 are black. Alpha is always 255.
+                    data[v++] = (byte)((this._data[i] * MAX_DENSITY < 384) ? 0xFF : 0x00);
                     data[v++] = 0x00;
-                    data[v++] = (byte)((i > 384) ? 0xFF : 0x00);
+                    data[v++] = (byte)((this._data[i] * MAX_DENSITY > 384) ? 0xFF : 0x00);
                     data[v++] = 0xFF;
                     
                 }

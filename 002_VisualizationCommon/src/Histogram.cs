@@ -56,9 +56,10 @@ namespace Visualization.Common
             _groupWidth = _maximum/(float)wantedTotalLength;
             int ignoreStartingAt = 60;
 
-            for(int i = 0;i<_maximum;i++)
+            // The maximum itself goes into the last group.
+            for(int i = 0;i<=_maximum;i++)
             {
-                int index = (int)Math.Floor(i/_groupWidth);
+                int index = Math.Min((int)Math.Floor(i/_groupWidth), wantedTotalLength - 1);
                 groupedHistVals[index] += _histValues[i];
 
                 // Bins 60 and below are left out when finding the peak, so a large low-density
@@ -67,6 +68,9 @@ namespace Visualization.Common
                     groupMaximum = groupedHistVals[index];
                 
             }
+            // With no count above bin 60 the peak is taken over all groups.
+            if (groupMaximum <= 0)
+                groupMaximum = groupedHistVals.Max();
 
             for(int i = 0;i < _groupArray.Length;i++)
             {
@@ -100,7 +104,7 @@ namespace Visualization.Common
 
         private void LogarithmizeNormalizedArray(float[] array)
         {
-            float oldmax = float.MinValue;
+            float oldmax = 0;
             for (int i = 0; i < array.Length; i++)
             {
                 if (array[i] > 0)
@@ -118,7 +122,8 @@ namespace Visualization.Common
                 if (array[i] > 0)
                 {
                     // Rescales by the largest transformed value under 0.07 and caps the result at
-                    // 1. If no value falls under 0.07, oldmax stays at float.MinValue.
+                    // 1. If no value falls under 0.07, oldmax stays 0, and every positive value
+                    // divides to infinity and is capped at 1.
                     array[i] = (float)Math.Min((((float)array[i])/oldmax),1);
 
                 }
