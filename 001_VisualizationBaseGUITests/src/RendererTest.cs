@@ -3,7 +3,9 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using NUnit.Framework;
+using Tao.OpenGl;
 using Visualization.Common;
+using Visualization.TaoOpenGL;
 using Visulaization.BaseGUI;
 
 namespace Visualization.BaseGUI.Tests
@@ -103,6 +105,48 @@ namespace Visualization.BaseGUI.Tests
 
             Load();
             Assert.AreEqual(0, TestVolume.CountDifferent(before, TestVolume.View()));
+        }
+
+        [Test]
+        public void ANewFileFreesThePreviousFilesTextures()
+        {
+            Load();
+            OGLViewport view = _ui._oglViewPort;
+            int volume = view.VolumeTexture, gradients = view.GradientTexture;
+            Load();
+
+            // A freed name may be handed out again, to the new file.
+            var current = new[] { view.VolumeTexture, view.GradientTexture };
+            foreach (int name in new[] { volume, gradients })
+                Assert.IsTrue(current.Contains(name) || !Gl.glIsTexture(name), "texture " + name);
+        }
+
+        [Test]
+        public void TheInvertedTransformUndoesRotationPanAndZoom()
+        {
+            var arcball = new Arcball();
+            arcball.InitArcball();
+            arcball.MousePress(400, 300, 200, 150, MouseButtons.Left);
+            arcball.MouseDrag(400, 300, 260, 190, MouseButtons.Left);
+            arcball.MouseRelease();
+            arcball.MousePress(400, 300, 200, 150, MouseButtons.Middle);
+            arcball.MouseDrag(400, 300, 240, 130, MouseButtons.Middle);
+            arcball.MouseRelease();
+            arcball.MousePress(400, 300, 100, 100, MouseButtons.Left);
+            arcball.MouseDrag(400, 300, 90, 160, MouseButtons.Left);
+
+            var matrix = new float[16];
+            Gl.glMatrixMode(Gl.GL_MODELVIEW);
+            Gl.glPushMatrix();
+            Gl.glLoadIdentity();
+            arcball.ApplyTransform();
+            arcball.ApplyTransformInverted();
+            Gl.glGetFloatv(Gl.GL_MODELVIEW_MATRIX, matrix);
+            Gl.glPopMatrix();
+            arcball.MouseRelease();
+
+            for (int i = 0; i < 16; i++)
+                Assert.AreEqual(i % 5 == 0 ? 1f : 0f, matrix[i], 1e-4f, "element " + i);
         }
 
         private void Mouse(string handler, MouseButtons button, int x, int y, int delta)

@@ -239,11 +239,11 @@ namespace Visualization.TaoOpenGL
 
         public void ApplyTransformInverted()
         {
-            // Negates the translation and the drag rotation, but the base rotation is applied as
-            // it is, not inverted.
+            // Undoes ApplyTransform in reverse order: the base rotation through its transpose,
+            // then the drag rotation by the negated angle, then the translation.
+            Gl.glMultTransposeMatrixf(rotationBase);
+            Gl.glRotatef(-rotation[3], rotation[0], rotation[1], rotation[2]);
             Gl.glTranslatef(-panBaseX - panX, -panBaseY - panY, -zoom);
-            Gl.glRotatef(-rotation[3], -rotation[0], -rotation[1], -rotation[2]);
-            Gl.glMultMatrixf(rotationBase);
         }
 
         public float[] InvRotationMat { get { return _rotationBaseInv; } }

@@ -75,13 +75,14 @@ namespace Visualization.TaoOpenGL
         }
 
         /// <summary>
-        /// GL names are freed only if they were ever generated, which -1 marks. The gradient
-        /// texture starts at 0 and is not freed here.
+        /// GL names are freed only if they were ever generated, which -1 marks (0 for the
+        /// gradient texture).
         /// </summary>
         protected override void Dispose(bool disposing)
         {
             if (lookupTexture != -1) Gl.glDeleteTextures(1, ref lookupTexture);
             if (texture != -1) Gl.glDeleteTextures(1, ref texture);
+            if (_gradientTexture != 0) Gl.glDeleteTextures(1, ref _gradientTexture);
             base.Dispose(disposing);
         }
 
@@ -146,8 +147,9 @@ namespace Visualization.TaoOpenGL
             texSizeY = (int)Math.Pow(2, Math.Ceiling(Math.Log((float)sizeY) / Math.Log(2)));
             texSizeZ = (int)Math.Pow(2, Math.Ceiling(Math.Log((float)sizeZ) / Math.Log(2)));
             // Gradients live on texture unit 3, volume density on unit 0 and the lookup on unit 1.
-            // The renderer's samplers must match these units.
+            // The renderer's samplers must match these units. A previous file's texture is freed.
             Gl.glActiveTexture(Gl.GL_TEXTURE3);
+            if (_gradientTexture != 0) Gl.glDeleteTextures(1, ref _gradientTexture);
             Gl.glGenTextures(1, out _gradientTexture);
             Gl.glBindTexture(Gl.GL_TEXTURE_3D, _gradientTexture);
 
@@ -183,6 +185,7 @@ namespace Visualization.TaoOpenGL
             texSizeZ = (int)Math.Pow(2, Math.Ceiling(Math.Log((float)sizeZ) / Math.Log(2)));
 
             Gl.glActiveTexture(Gl.GL_TEXTURE0);
+            if (texture != -1) Gl.glDeleteTextures(1, ref texture);
             Gl.glGenTextures(1, out texture);
             Gl.glBindTexture(Gl.GL_TEXTURE_3D, texture);
 
@@ -400,8 +403,8 @@ namespace Visualization.TaoOpenGL
             // Rebinds the GL entry points for the context now current.
             Gl.ReloadFunctions();
 
-            // Generates a new lookup texture name on every call. CreateLookup binds it.
-            Gl.glGenTextures(1, out lookupTexture);
+            // Generates the lookup texture name on the first call. CreateLookup binds it.
+            if (lookupTexture == -1) Gl.glGenTextures(1, out lookupTexture);
             OGLHelper.CheckError("Init OpenGL");
         }
         #endregion

@@ -201,7 +201,7 @@ namespace Visualization.TaoOpenGL
 			Gl.glTexParameteri (GL_FBOTEXTURE_UNIT, Gl.GL_TEXTURE_WRAP_T, Gl.GL_CLAMP);
 			// Passing null only allocates storage at the viewport size; SetupMatrices calls this
 			// method again after a resize so the texture keeps matching.
-			Gl.glTexImage2D (GL_FBOTEXTURE_UNIT, 0, Gl.GL_RGBA8, Width, Height, 0, Gl.GL_RGBA, Gl.GL_UNSIGNED_BYTE, null);
+			Gl.glTexImage2D (GL_FBOTEXTURE_UNIT, 0, Gl.GL_RGBA8, Width, Math.Max (1, Height), 0, Gl.GL_RGBA, Gl.GL_UNSIGNED_BYTE, null);
 
 			Gl.glBindFramebufferEXT (Gl.GL_FRAMEBUFFER_EXT, frameBuffer);
 			Gl.glFramebufferTexture2DEXT (Gl.GL_FRAMEBUFFER_EXT, Gl.GL_COLOR_ATTACHMENT0_EXT, GL_FBOTEXTURE_UNIT, texFrameBuffer, 0);
@@ -284,10 +284,12 @@ namespace Visualization.TaoOpenGL
 
 		public override void SetupMatrices ()
 		{
+			// Height is raised to 1 when zero so the aspect ratio below never divides by zero.
+			int nHeight = (Height == 0 ? 1 : Height);
 			Gl.glMatrixMode (Gl.GL_PROJECTION);
 			Gl.glLoadIdentity ();
-			Gl.glViewport (0, 0, Width, Height);
-			Glu.gluPerspective (45, (double) Width / Height, 0.1f, 100);
+			Gl.glViewport (0, 0, Width, nHeight);
+			Glu.gluPerspective (45, (double) Width / nHeight, 0.1f, 100);
 			
 			Gl.glMatrixMode (Gl.GL_MODELVIEW);
 			Gl.glLoadIdentity ();
@@ -622,7 +624,7 @@ namespace Visualization.TaoOpenGL
 			Gl.glTexParameteri (GL_FBOTEXTURE_UNIT, Gl.GL_TEXTURE_WRAP_T, Gl.GL_CLAMP);
 			// Passing null only allocates storage; the contents are filled by the back-face pass.
 			// The size follows the viewport, so a resize needs this call again.
-			Gl.glTexImage2D (GL_FBOTEXTURE_UNIT, 0, Gl.GL_RGBA8, Width, Height, 0, Gl.GL_RGBA, Gl.GL_UNSIGNED_BYTE, null);
+			Gl.glTexImage2D (GL_FBOTEXTURE_UNIT, 0, Gl.GL_RGBA8, Width, Math.Max (1, Height), 0, Gl.GL_RGBA, Gl.GL_UNSIGNED_BYTE, null);
 			
 			Gl.glBindFramebufferEXT (Gl.GL_FRAMEBUFFER_EXT, frameBuffer);
 			Gl.glFramebufferTexture2DEXT (Gl.GL_FRAMEBUFFER_EXT, Gl.GL_COLOR_ATTACHMENT0_EXT, GL_FBOTEXTURE_UNIT, texFrameBuffer, 0);
@@ -720,10 +722,12 @@ namespace Visualization.TaoOpenGL
 		}
 		
 		public override void SetupMatrices(){
+			// Height is raised to 1 when zero so the aspect ratio below never divides by zero.
+			int nHeight = (Height == 0 ? 1 : Height);
 			Gl.glMatrixMode (Gl.GL_PROJECTION);
 			Gl.glLoadIdentity ();
-			Gl.glViewport (0, 0, Width, Height);
-			Glu.gluPerspective (45, (double)Width / Height, 0.1f, 100);
+			Gl.glViewport (0, 0, Width, nHeight);
+			Glu.gluPerspective (45, (double)Width / nHeight, 0.1f, 100);
 			
 			if (_viewPort.FileLoaded) {
 				InitRenderToTexture ();
