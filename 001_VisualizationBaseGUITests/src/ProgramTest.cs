@@ -28,10 +28,15 @@ namespace Visualization.BaseGUI.Tests
             _frame._menuItemClearTF.PerformClick();
         }
 
+        internal static void Mouse(Control control, string handler, int clicks, int x, int y)
+        {
+            typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, clicks, x, y, 0) });
+        }
+
         internal static void DoubleClick(Control control, int x, int y)
         {
-            typeof(Control).GetMethod("OnMouseDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 2, x, y, 0) });
+            Mouse(control, "OnMouseDoubleClick", 2, x, y);
         }
 
         [Test, Order(1)]
@@ -57,6 +62,29 @@ namespace Visualization.BaseGUI.Tests
             Assert.IsTrue(_frame._toolPopUp.Visible);
             Assert.AreEqual("ball32.dat", _frame._toolPopUp.DropDownItems[0].Text);
             Assert.Greater(TestVolume.CountDifferent(before, TestVolume.View()), 100);
+        }
+
+        [Test]
+        public void OpenDoesNothingWhileAFileIsLoading()
+        {
+            bool dialog = false;
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                {
+                    dialog = true;
+                    form.Close();
+                }
+            };
+            timer.Start();
+            _frame._backgroundWorker.RunWorkerAsync("DataFiles/ball32.dat");
+            _frame._openMenuItem.PerformClick();
+            timer.Dispose();
+            TestVolume.Pump(() => !_frame._backgroundWorker.IsBusy);
+
+            Assert.IsFalse(dialog);
+            Assert.AreEqual("ball32.dat", _frame._statusLabel.Text);
         }
 
         [Test]
@@ -124,6 +152,18 @@ namespace Visualization.BaseGUI.Tests
 
             Assert.AreEqual(1, editor.TransferFunction.Count);
             Assert.Greater(TestVolume.CountDifferent(before, TestVolume.View()), 100);
+        }
+
+        [Test]
+        public void DraggingAPointOutInOneLongMoveDeletesIt()
+        {
+            var editor = _ui.transferFunctionControl;
+            DoubleClick(editor, editor.Width / 2, 20);
+            Mouse(editor, "OnMouseDown", 1, editor.Width / 2, 20);
+            Mouse(editor, "OnMouseMove", 0, editor.Width / 2, editor.Height + 200);
+            Mouse(editor, "OnMouseUp", 1, editor.Width / 2, editor.Height + 200);
+
+            Assert.AreEqual(0, editor.TransferFunction.Count);
         }
 
         [Test]

@@ -175,8 +175,8 @@ namespace Visulaization.BaseGUI
             
             // The capture happens only after the dialog closes, so the dialog itself is not in the
             // image.
-            Bitmap img = _ogl.Screenshot(_ogl);
-            // Save failures are only written to the console and are not shown to the user.
+            using Bitmap img = _ogl.Screenshot(_ogl);
+            // A failed save is written to the console and shown to the user.
             try
             {
                 img.Save(path);
@@ -185,6 +185,7 @@ namespace Visulaization.BaseGUI
             catch(Exception)
             {
                 Console.WriteLine("failed saving: {0}", path);
+                MessageBox.Show(string.Format("Error saving file '{0}'", path));
             }
         }
 

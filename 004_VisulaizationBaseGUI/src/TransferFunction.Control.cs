@@ -304,7 +304,7 @@ namespace Visulaization.BaseGUI
 
             // The path is anchored at the bottom-left and bottom-right corners, so the curve
             // always starts and ends at zero opacity.
-            GraphicsPath path = new GraphicsPath();
+            using GraphicsPath path = new GraphicsPath();
             PointF[] points = new PointF[_transFunc.Count + 2];
             points[0] = new PointF(0, Size.Height);
 
@@ -367,7 +367,7 @@ namespace Visulaization.BaseGUI
             if (e.Button.Equals(MouseButtons.Left))
             {
                 // The allowed area is the control grown by DeletionBounds on each side; dragging
-                // beyond it deletes the point under the cursor.
+                // beyond it deletes the dragged point, however far the cursor jumped.
                 Rectangle inner = new Rectangle
                     (
                     -_deletionBounds,
@@ -377,7 +377,8 @@ namespace Visulaization.BaseGUI
                     );
                 if (!inner.Contains(e.Location))
                 {
-                    _leftTarget = RemovePointFromList(_transFunc, e.Location);
+                    _leftTarget = _transFunc.Remove(_movingPoint);
+                    Invalidate();
                     FireTransFuncUpdate();
                 }
 
@@ -624,7 +625,7 @@ namespace Visulaization.BaseGUI
                         r2.X -= 1;
                         r2.Width += 2;
 
-                        Brush b = new LinearGradientBrush(r2, colorArray[i], colorArray[i + 1], LinearGradientMode.Horizontal);
+                        using Brush b = new LinearGradientBrush(r2, colorArray[i], colorArray[i + 1], LinearGradientMode.Horizontal);
                         g.FillRectangle(b, r1);
                     }
                 }

@@ -296,7 +296,7 @@ namespace Visulaization.BaseGUI
             try
             {
                 XmlSerializer formatter = new XmlSerializer(typeof(TransferFunction));
-                TextWriter textWriter = new StreamWriter(fileName);
+                using TextWriter textWriter = new StreamWriter(fileName);
                 formatter.Serialize(textWriter, this);
                 textWriter.Close();
             }
@@ -317,13 +317,13 @@ namespace Visulaization.BaseGUI
             try
             {
                 XmlSerializer formatter = new XmlSerializer(typeof(TransferFunction));
-                TextReader textReader = new StreamReader(filename);
+                using TextReader textReader = new StreamReader(filename);
                 XmlReaderSettings settings = new XmlReaderSettings();
                 // Prohibiting DTDs and clearing the resolver stops the reader from expanding or
                 // fetching entities named in the file.
                 settings.DtdProcessing = DtdProcessing.Prohibit;
                 settings.XmlResolver = null;
-                XmlReader xmlReader = XmlReader.Create(textReader, settings);
+                using XmlReader xmlReader = XmlReader.Create(textReader, settings);
                 transferFunction = (TransferFunction)formatter.Deserialize(xmlReader);
 
                 textReader.Close();

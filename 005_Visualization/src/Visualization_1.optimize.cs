@@ -72,6 +72,9 @@ namespace Visualization {
             if (_baseUI.TransferFunction != null) {
                 bool done = _baseUI.TransferFunction.Save(fileName);
                 System.Console.WriteLine("Saving successful?{0}  {1}",done,fileName);
+                if (!done) {
+                    MessageBox.Show(string.Format("Error saving file '{0}'", fileName), "Couldn't save TransferFunction");
+                }
             }
 
         }
@@ -240,6 +243,11 @@ namespace Visualization {
         }
 
         private void OnOpenMenuItem_Click(object sender, System.EventArgs e) {
+            // The worker takes one file at a time, so Open does nothing while a load runs; the
+            // status bar shows that load.
+            if (this._backgroundWorker.IsBusy) {
+                return;
+            }
 			this._frame._openFileDialog.CheckFileExists = true;
 				DialogResult result = this._frame._openFileDialog.ShowDialog();
             if (result == DialogResult.OK) {
@@ -249,8 +257,6 @@ namespace Visualization {
                 int index = fileName.LastIndexOfAny(new[] { '\\', '/' });
                 _currrentFileName = fileName.Substring(index+1);
                 this._frame._statusLabel.Text = string.Format("Loading File: '{0}'",_currrentFileName);
-                // RunWorkerAsync throws if a load is still running, so opening a second file
-                // before the first finishes fails.
                 this._backgroundWorker.RunWorkerAsync(fileName);
             }
         }
