@@ -28,15 +28,15 @@ namespace Visualization.BaseGUI.Tests
             _frame._menuItemClearTF.PerformClick();
         }
 
-        internal static void Mouse(Control control, string handler, int clicks, int x, int y)
+        internal static void Mouse(Control control, string handler, MouseButtons button, int clicks, int x, int y, int delta)
         {
             typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, clicks, x, y, 0) });
+                .Invoke(control, new object[] { new MouseEventArgs(button, clicks, x, y, delta) });
         }
 
         internal static void DoubleClick(Control control, int x, int y)
         {
-            Mouse(control, "OnMouseDoubleClick", 2, x, y);
+            Mouse(control, "OnMouseDoubleClick", MouseButtons.Left, 2, x, y, 0);
         }
 
         [Test, Order(1)]
@@ -159,9 +159,9 @@ namespace Visualization.BaseGUI.Tests
         {
             var editor = _ui.transferFunctionControl;
             DoubleClick(editor, editor.Width / 2, 20);
-            Mouse(editor, "OnMouseDown", 1, editor.Width / 2, 20);
-            Mouse(editor, "OnMouseMove", 0, editor.Width / 2, editor.Height + 200);
-            Mouse(editor, "OnMouseUp", 1, editor.Width / 2, editor.Height + 200);
+            Mouse(editor, "OnMouseDown", MouseButtons.Left, 1, editor.Width / 2, 20, 0);
+            Mouse(editor, "OnMouseMove", MouseButtons.Left, 0, editor.Width / 2, editor.Height + 200, 0);
+            Mouse(editor, "OnMouseUp", MouseButtons.Left, 1, editor.Width / 2, editor.Height + 200, 0);
 
             Assert.AreEqual(0, editor.TransferFunction.Count);
         }

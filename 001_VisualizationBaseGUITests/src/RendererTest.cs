@@ -151,8 +151,7 @@ namespace Visualization.BaseGUI.Tests
 
         private void Mouse(string handler, MouseButtons button, int x, int y, int delta)
         {
-            typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(_ui._oglViewPort, new object[] { new MouseEventArgs(button, 1, x, y, delta) });
+            ProgramTest.Mouse(_ui._oglViewPort, handler, button, 1, x, y, delta);
         }
 
         private void Drag(MouseButtons button)
