@@ -36,31 +36,30 @@ namespace Visualization.BaseGUI.Tests
             // Copies the flat array so x varies fastest, then y, then z: element (i, j, k)
             // receives flat index i + 15*j + 150*k; for example (1, 1, 1) gets 166.
             float[,,] tab2 = new float[sizex, sizey, sizez];
-            int JJJ = 0;
+            int count = 0;
             for (int k = 0; k < sizez; k++)
                 for (int j = 0; j < sizey; j++)
                     for (int i = 0; i < sizex; i++)
                     {
-                        tab2[i, j, k] = tab[JJJ++];
+                        tab2[i, j, k] = tab[count++];
                     }
             // Prints 750, which is 15*10*5; every flat element is consumed exactly once.
-            System.Console.WriteLine(JJJ);
-            JJJ = 0;
+            System.Console.WriteLine(count);
+            count = 0;
 
-            float[,,] qweasd = tab2;
-            int xMax = qweasd.GetUpperBound(0);
-            int yMax = qweasd.GetUpperBound(1);
-            int zMax = qweasd.GetUpperBound(2);
+            int xMax = tab2.GetUpperBound(0);
+            int yMax = tab2.GetUpperBound(1);
+            int zMax = tab2.GetUpperBound(2);
             // Each loop uses the lower and upper bounds of the same dimension, 0, 1 and 2 in turn,
-            // so the walk visits all 750 elements despite the variable names z, y and x.
-            for (int z = qweasd.GetLowerBound(0); z <= xMax; z++)
-                for (int y = qweasd.GetLowerBound(1); y <= yMax; y++)
-                    for (int  x = qweasd.GetLowerBound(2); x <= zMax; x++)
+            // so the walk visits all 750 elements.
+            for (int x = tab2.GetLowerBound(0); x <= xMax; x++)
+                for (int y = tab2.GetLowerBound(1); y <= yMax; y++)
+                    for (int  z = tab2.GetLowerBound(2); z <= zMax; z++)
                     {
-                        float cos = (float)qweasd[z, y, x];
-                        JJJ++;
+                        float value = tab2[x, y, z];
+                        count++;
                     }
-            System.Console.WriteLine(JJJ);
+            System.Console.WriteLine(count);
         }
 
         [Test]

@@ -183,7 +183,7 @@ namespace Visualization.BaseGUI.Tests
         [Test]
         public void DetachedEditorEditsTheSameFunctionAndFollowsTheHistogram()
         {
-            _frame._detachMenuITem.PerformClick();
+            _frame._detachMenuItem.PerformClick();
             TFDetachForm form = Application.OpenForms.OfType<TFDetachForm>().Single();
             var detached = (TransferFunctionControl)form._splitContainer.Panel1.Controls[0];
             Assert.AreSame(_ui.transferFunctionControl.TransferFunction, detached.TransferFunction);
@@ -203,7 +203,7 @@ namespace Visualization.BaseGUI.Tests
             TestVolume.Open("DataFiles/ball32.dat");
             var editor = _ui.transferFunctionControl;
             Bitmap before = PaintHistogram(editor);
-            _frame._detachMenuITem.PerformClick();
+            _frame._detachMenuItem.PerformClick();
             TFDetachForm form = Application.OpenForms.OfType<TFDetachForm>().Single();
             var detached = (TransferFunctionControl)form._splitContainer.Panel1.Controls[0];
             Assert.AreNotEqual(editor.Width, detached.Width);
@@ -221,7 +221,7 @@ namespace Visualization.BaseGUI.Tests
         {
             var image = new Bitmap(editor.Width, editor.Height);
             using (Graphics g = Graphics.FromImage(image))
-                typeof(TransferFunctionControl).GetMethod("DrawHistogramm", BindingFlags.NonPublic | BindingFlags.Instance)
+                typeof(TransferFunctionControl).GetMethod("DrawHistogram", BindingFlags.NonPublic | BindingFlags.Instance)
                     .Invoke(editor, new object[] { g });
             return image;
         }

@@ -24,7 +24,7 @@ namespace Visualization.Common
         private int _sizeY;
         private int _sizeZ;
 
-        private float[] _gradients2 = null;
+        private float[] _gradients = null;
 
         public DatFile(String fileName)
         {
@@ -38,7 +38,7 @@ namespace Visualization.Common
 
         public void DeleteArrays()
         {
-            this._gradients2 = null;
+            this._gradients = null;
             this._data = null;
         }
 
@@ -49,7 +49,7 @@ namespace Visualization.Common
         public bool ReadFromFile(BackgroundWorker worker)
         {
             bool success = false;
-            bool canReportProgess = (worker != null);            
+            bool canReportProgress = (worker != null);            
             bool isExisting = File.Exists(_fileName);
 
 
@@ -89,7 +89,7 @@ namespace Visualization.Common
                     _data[i] = _dataInt[i] / MAX_DENSITY;
 
                     //Report progress from 0 to 50 % for reading file
-                    if (canReportProgess && i%10000 == 0)
+                    if (canReportProgress && i%10000 == 0)
                     {
                         // loadProgress runs from 0 towards 1 over the whole loop, so the reported
                         // value stays below 50 until every voxel is read.
@@ -129,7 +129,7 @@ namespace Visualization.Common
             // The flat array is copied into x,y,z order so that neighbours can be looked up by
             // coordinate.
             float[,,] localData = new float[_sizeX, _sizeY, _sizeZ];
-            _gradients2 = new float[_sizeX*_sizeY*_sizeZ*3];
+            _gradients = new float[_sizeX*_sizeY*_sizeZ*3];
             int count = 0;
 
             int index = 0;
@@ -163,9 +163,9 @@ namespace Visualization.Common
                             gradient.Normalize();
 
 
-                        _gradients2[index++] = (gradient.X + 1) * 0.5f;
-                        _gradients2[index++] = (gradient.Y + 1) * 0.5f;
-                        _gradients2[index++] = (gradient.Z + 1) * 0.5f;
+                        _gradients[index++] = (gradient.X + 1) * 0.5f;
+                        _gradients[index++] = (gradient.Y + 1) * 0.5f;
+                        _gradients[index++] = (gradient.Z + 1) * 0.5f;
 
                         if (gradient.X < 0)
                             count++;
@@ -199,14 +199,14 @@ namespace Visualization.Common
         {   
             Vector3 result = new Vector3();
             
-            float xRight = GetCalmpedVal(data, x + 1, y, z);
-            float xLeft = GetCalmpedVal(data, x - 1, y, z);
+            float xRight = GetClampedVal(data, x + 1, y, z);
+            float xLeft = GetClampedVal(data, x - 1, y, z);
 
-            float yTop = GetCalmpedVal(data, x, y + 1, z);
-            float yBottom = GetCalmpedVal(data, x, y - 1, z);
+            float yTop = GetClampedVal(data, x, y + 1, z);
+            float yBottom = GetClampedVal(data, x, y - 1, z);
 
-            float zFront = GetCalmpedVal(data, x, y, z + 1);
-            float zBack = GetCalmpedVal(data, x, y, z - 1);
+            float zFront = GetClampedVal(data, x, y, z + 1);
+            float zBack = GetClampedVal(data, x, y, z - 1);
 
             result.X = 0.5f*(xRight - xLeft);
             result.Y = 0.5f*(yTop - yBottom);
@@ -219,7 +219,7 @@ namespace Visualization.Common
         /// Clamps each coordinate into the volume so that border voxels read their own edge values
         /// instead of going out of range.
         /// </summary>
-        private float GetCalmpedVal(float[,,] data, int x, int y, int z)
+        private float GetClampedVal(float[,,] data, int x, int y, int z)
         {
             x = Math.Min(Math.Max(x, 0), _sizeX - 1);
             y = Math.Min(Math.Max(y, 0), _sizeY - 1);
@@ -252,11 +252,11 @@ namespace Visualization.Common
         {          
             get
             {
-                return _gradients2;
+                return _gradients;
             }
             set
             {
-                _gradients2 = value;
+                _gradients = value;
             }
         }
 

@@ -18,14 +18,14 @@ namespace Visualization.TaoOpenGL
 		public const int FHT = 3;
 		public bool _phongEnabled = true;
 		
-		private readonly int GL_FBOTEXTURE_UNIT;
+		private readonly int GL_FBOTEXTURE_TARGET;
 
 		private int programCube = NOT_INITIALIZED;
 		private int programRay = NOT_INITIALIZED;
-		private int _invRotationMatrix;
+		private int _uniformInvRotation;
 
 		
-		private int _lastSelected = FHT;
+		private int _lastRenderMethod = FHT;
 		
 		private int uniformRenderMethod = NOT_INITIALIZED;
 		private int uniformStepSize = NOT_INITIALIZED;
@@ -52,7 +52,7 @@ namespace Visualization.TaoOpenGL
 		public OGLRenderer3D (OGLViewport oglViewport) : base (oglViewport)
 		{
 			OGLHelper.CheckSupport (new [] { "GL_EXT_framebuffer_object", "GL_ARB_texture_rectangle", "GL_NV_texture_rectangle" });
-			GL_FBOTEXTURE_UNIT = Gl.GL_TEXTURE_RECTANGLE_NV;
+			GL_FBOTEXTURE_TARGET = Gl.GL_TEXTURE_RECTANGLE_NV;
 		}
 		
 		/// <summary>
@@ -60,27 +60,27 @@ namespace Visualization.TaoOpenGL
 		/// current program; while the location is still NOT_INITIALIZED the call does nothing and
 		/// the value is not kept.
 		/// </summary>
-		public void setStepSize(float p){
+		public void SetStepSize(float stepSize){
 			if (uniformStepSize != NOT_INITIALIZED) {
 				Gl.glUseProgram (programRay);
-				Gl.glUniform1f (uniformStepSize, p);
-				_lastStepSize = p;
+				Gl.glUniform1f (uniformStepSize, stepSize);
+				_lastStepSize = stepSize;
 			}
 		}
 		
-		public void SetFTBThresh(float f){
+		public void SetFTBThresh(float threshold){
 			if (_uniformFTBThresh != NOT_INITIALIZED) {
 				Gl.glUseProgram (programRay);
-				Gl.glUniform1f (_uniformFTBThresh, f);
-				_lastFTBThresh = f;
+				Gl.glUniform1f (_uniformFTBThresh, threshold);
+				_lastFTBThresh = threshold;
 			}
 		}
 		
-		public void SetSpec(float f){
+		public void SetSpec(float specular){
 			if (_uniformSpec != NOT_INITIALIZED) {
 				Gl.glUseProgram (programRay);
-				Gl.glUniform1f (_uniformSpec, f);
-				_lastSpec = f;
+				Gl.glUniform1f (_uniformSpec, specular);
+				_lastSpec = specular;
 			}
 		}
 		
@@ -133,12 +133,12 @@ namespace Visualization.TaoOpenGL
 		/// The chosen method is stored so a rebuilt program starts with it; expected values are
 		/// MIP, FTB, AVG or FHT.
 		/// </summary>
-		public void setRenderMethod (int renderMethod)
+		public void SetRenderMethod (int renderMethod)
 		{
 			if (uniformRenderMethod != NOT_INITIALIZED) {
 				Gl.glUseProgram (programRay);
 				Gl.glUniform1i (uniformRenderMethod, renderMethod);
-				_lastSelected = renderMethod;
+				_lastRenderMethod = renderMethod;
 				OGLHelper.CheckError ();
 			}
 		}
@@ -167,17 +167,17 @@ namespace Visualization.TaoOpenGL
 			}
 			
 			Gl.glActiveTexture (Gl.GL_TEXTURE2);
-			Gl.glBindTexture (GL_FBOTEXTURE_UNIT, texFrameBuffer);
-			Gl.glTexParameteri (GL_FBOTEXTURE_UNIT, Gl.GL_TEXTURE_MIN_FILTER, Gl.GL_LINEAR);
-			Gl.glTexParameteri (GL_FBOTEXTURE_UNIT, Gl.GL_TEXTURE_MAG_FILTER, Gl.GL_LINEAR);
-			Gl.glTexParameteri (GL_FBOTEXTURE_UNIT, Gl.GL_TEXTURE_WRAP_S, Gl.GL_CLAMP);
-			Gl.glTexParameteri (GL_FBOTEXTURE_UNIT, Gl.GL_TEXTURE_WRAP_T, Gl.GL_CLAMP);
+			Gl.glBindTexture (GL_FBOTEXTURE_TARGET, texFrameBuffer);
+			Gl.glTexParameteri (GL_FBOTEXTURE_TARGET, Gl.GL_TEXTURE_MIN_FILTER, Gl.GL_LINEAR);
+			Gl.glTexParameteri (GL_FBOTEXTURE_TARGET, Gl.GL_TEXTURE_MAG_FILTER, Gl.GL_LINEAR);
+			Gl.glTexParameteri (GL_FBOTEXTURE_TARGET, Gl.GL_TEXTURE_WRAP_S, Gl.GL_CLAMP);
+			Gl.glTexParameteri (GL_FBOTEXTURE_TARGET, Gl.GL_TEXTURE_WRAP_T, Gl.GL_CLAMP);
 			// Passing null only allocates storage; the contents are filled by the back-face pass.
 			// The size follows the viewport, so a resize needs this call again.
-			Gl.glTexImage2D (GL_FBOTEXTURE_UNIT, 0, Gl.GL_RGBA8, Width, Math.Max (1, Height), 0, Gl.GL_RGBA, Gl.GL_UNSIGNED_BYTE, null);
+			Gl.glTexImage2D (GL_FBOTEXTURE_TARGET, 0, Gl.GL_RGBA8, Width, Math.Max (1, Height), 0, Gl.GL_RGBA, Gl.GL_UNSIGNED_BYTE, null);
 			
 			Gl.glBindFramebufferEXT (Gl.GL_FRAMEBUFFER_EXT, frameBuffer);
-			Gl.glFramebufferTexture2DEXT (Gl.GL_FRAMEBUFFER_EXT, Gl.GL_COLOR_ATTACHMENT0_EXT, GL_FBOTEXTURE_UNIT, texFrameBuffer, 0);
+			Gl.glFramebufferTexture2DEXT (Gl.GL_FRAMEBUFFER_EXT, Gl.GL_COLOR_ATTACHMENT0_EXT, GL_FBOTEXTURE_TARGET, texFrameBuffer, 0);
 			// The freshly attached texture is cleared once while bound so it holds no undefined
 			// contents before the first frame.
 			Gl.glClear(Gl.GL_COLOR_BUFFER_BIT);
@@ -244,7 +244,7 @@ namespace Visualization.TaoOpenGL
 			uniformRenderMethod = Gl.glGetUniformLocation (programRay, "renderMethod");
 			// The stored selection is re-sent rather than a fixed method, so a rebuilt program
 			// keeps the user's choice; it starts at FHT.
-			Gl.glUniform1i (uniformRenderMethod, _lastSelected);
+			Gl.glUniform1i (uniformRenderMethod, _lastRenderMethod);
 		
 			
 			_uniformUsePhong = Gl.glGetUniformLocation (programRay, "usePhong");
@@ -265,8 +265,8 @@ namespace Visualization.TaoOpenGL
 			Gl.glUniform1f (_uniformSpec, _lastSpec);
 			   
 			
-			_invRotationMatrix = Gl.glGetUniformLocation (programRay, "invRotationMat");
-			Gl.glUniformMatrix4fv (_invRotationMatrix, 1, false, _arcball.InvRotationMat);
+			_uniformInvRotation = Gl.glGetUniformLocation (programRay, "invRotationMat");
+			Gl.glUniformMatrix4fv (_uniformInvRotation, 1, false, _arcball.InvRotationMat);
 			
 			OGLHelper.CheckError ("Setup Shaders");
 		}
@@ -293,7 +293,7 @@ namespace Visualization.TaoOpenGL
 			Gl.glDisable(Gl.GL_CULL_FACE);
 			Gl.glUseProgram(0);
 			Gl.glActiveTexture (Gl.GL_TEXTURE2);
-			Gl.glBindTexture (GL_FBOTEXTURE_UNIT, 0);
+			Gl.glBindTexture (GL_FBOTEXTURE_TARGET, 0);
 
 			Gl.glActiveTexture (Gl.GL_TEXTURE1);
 			Gl.glBindTexture (Gl.GL_TEXTURE_1D, 0);
@@ -343,7 +343,7 @@ namespace Visualization.TaoOpenGL
 			Gl.glUseProgram (programRay);
 			// The inverse rotation is re-sent every frame because the arcball changes it on mouse
 			// drag; the value set in SetupShaders is only the starting one.
-			Gl.glUniformMatrix4fv(_invRotationMatrix, 1, false, _arcball.InvRotationMat);
+			Gl.glUniformMatrix4fv(_uniformInvRotation, 1, false, _arcball.InvRotationMat);
 			Gl.glCallList (_colorCubeList);
 			
 			
@@ -354,7 +354,7 @@ namespace Visualization.TaoOpenGL
 				Gl.glPolygonMode(Gl.GL_FRONT_AND_BACK, Gl.GL_FILL);
 			}
 			
-			DrawAxiisCross();
+			DrawAxisCross();
 			OGLHelper.CheckError("Render 3D");
 		}
 		
@@ -363,7 +363,7 @@ namespace Visualization.TaoOpenGL
 		/// follows only the rotation, not the zoom or pan; the matrix is pushed and popped so the
 		/// volume transform is unchanged.
 		/// </summary>
-		private void DrawAxiisCross(){
+		private void DrawAxisCross(){
 			if (!_drawAxis)
 				return;
 			

@@ -16,11 +16,11 @@ namespace Visualization.TaoOpenGL
 		public const int FTB = 1;
 		public const int AVG = 2;
 
-		private readonly int GL_FBOTEXTURE_UNIT;
+		private readonly int GL_FBOTEXTURE_TARGET;
 
 		private int programCube = NOT_INITIALIZED;
 		private int programRay = NOT_INITIALIZED;
-		private int _invRotationMatrix;
+		private int _uniformInvRotation;
 
 		private int uniformRenderMethod = NOT_INITIALIZED;
 		private int texFrameBuffer = NOT_INITIALIZED;
@@ -34,7 +34,7 @@ namespace Visualization.TaoOpenGL
 		public OGLRenderer3D2 (OGLViewport oglViewport) : base (oglViewport)
 		{
 			OGLHelper.CheckSupport (new [] { "GL_EXT_framebuffer_object", "GL_ARB_texture_rectangle", "GL_NV_texture_rectangle" });
-			GL_FBOTEXTURE_UNIT = Gl.GL_TEXTURE_RECTANGLE_NV;
+			GL_FBOTEXTURE_TARGET = Gl.GL_TEXTURE_RECTANGLE_NV;
 		}
 
 		private void InitRenderToTexture ()
@@ -47,17 +47,17 @@ namespace Visualization.TaoOpenGL
 			}
 
 			Gl.glActiveTexture (Gl.GL_TEXTURE2);
-			Gl.glBindTexture (GL_FBOTEXTURE_UNIT, texFrameBuffer);
-			Gl.glTexParameteri (GL_FBOTEXTURE_UNIT, Gl.GL_TEXTURE_MIN_FILTER, Gl.GL_LINEAR);
-			Gl.glTexParameteri (GL_FBOTEXTURE_UNIT, Gl.GL_TEXTURE_MAG_FILTER, Gl.GL_LINEAR);
-			Gl.glTexParameteri (GL_FBOTEXTURE_UNIT, Gl.GL_TEXTURE_WRAP_S, Gl.GL_CLAMP);
-			Gl.glTexParameteri (GL_FBOTEXTURE_UNIT, Gl.GL_TEXTURE_WRAP_T, Gl.GL_CLAMP);
+			Gl.glBindTexture (GL_FBOTEXTURE_TARGET, texFrameBuffer);
+			Gl.glTexParameteri (GL_FBOTEXTURE_TARGET, Gl.GL_TEXTURE_MIN_FILTER, Gl.GL_LINEAR);
+			Gl.glTexParameteri (GL_FBOTEXTURE_TARGET, Gl.GL_TEXTURE_MAG_FILTER, Gl.GL_LINEAR);
+			Gl.glTexParameteri (GL_FBOTEXTURE_TARGET, Gl.GL_TEXTURE_WRAP_S, Gl.GL_CLAMP);
+			Gl.glTexParameteri (GL_FBOTEXTURE_TARGET, Gl.GL_TEXTURE_WRAP_T, Gl.GL_CLAMP);
 			// Passing null only allocates storage at the viewport size; SetupMatrices calls this
 			// method again after a resize so the texture keeps matching.
-			Gl.glTexImage2D (GL_FBOTEXTURE_UNIT, 0, Gl.GL_RGBA8, Width, Math.Max (1, Height), 0, Gl.GL_RGBA, Gl.GL_UNSIGNED_BYTE, null);
+			Gl.glTexImage2D (GL_FBOTEXTURE_TARGET, 0, Gl.GL_RGBA8, Width, Math.Max (1, Height), 0, Gl.GL_RGBA, Gl.GL_UNSIGNED_BYTE, null);
 
 			Gl.glBindFramebufferEXT (Gl.GL_FRAMEBUFFER_EXT, frameBuffer);
-			Gl.glFramebufferTexture2DEXT (Gl.GL_FRAMEBUFFER_EXT, Gl.GL_COLOR_ATTACHMENT0_EXT, GL_FBOTEXTURE_UNIT, texFrameBuffer, 0);
+			Gl.glFramebufferTexture2DEXT (Gl.GL_FRAMEBUFFER_EXT, Gl.GL_COLOR_ATTACHMENT0_EXT, GL_FBOTEXTURE_TARGET, texFrameBuffer, 0);
 			Gl.glClear (Gl.GL_COLOR_BUFFER_BIT);
 			OGLHelper.CheckFrameBufferStatus (Gl.GL_FRAMEBUFFER_EXT);
 			Gl.glBindFramebufferEXT (Gl.GL_FRAMEBUFFER_EXT, 0);
@@ -129,8 +129,8 @@ namespace Visualization.TaoOpenGL
 			uniformRenderMethod = Gl.glGetUniformLocation (programRay, "renderMethod");
 			Gl.glUniform1i (uniformRenderMethod, MIP);
 
-			_invRotationMatrix = Gl.glGetUniformLocation (programRay, "invRotationMat");
-			Gl.glUniformMatrix4fv (_invRotationMatrix, 1, false, _arcball.InvRotationMat);
+			_uniformInvRotation = Gl.glGetUniformLocation (programRay, "invRotationMat");
+			Gl.glUniformMatrix4fv (_uniformInvRotation, 1, false, _arcball.InvRotationMat);
 
 			OGLHelper.CheckError ("Setup Shaders");
 		}
@@ -160,7 +160,7 @@ namespace Visualization.TaoOpenGL
 
 			Gl.glUseProgram (0);
 			Gl.glActiveTexture (Gl.GL_TEXTURE2);
-			Gl.glBindTexture (GL_FBOTEXTURE_UNIT, 0);
+			Gl.glBindTexture (GL_FBOTEXTURE_TARGET, 0);
 
 			Gl.glActiveTexture (Gl.GL_TEXTURE1);
 			Gl.glBindTexture (Gl.GL_TEXTURE_1D, 0);
@@ -181,7 +181,7 @@ namespace Visualization.TaoOpenGL
 			                    _viewPort.DataSize [X], _viewPort.DataSize [Y], _viewPort.DataSize [Z]);
 		}
 
-		private void DrawAxiisCross ()
+		private void DrawAxisCross ()
 		{
 			if (!_drawAxis)
 				return;
@@ -241,7 +241,7 @@ namespace Visualization.TaoOpenGL
 			Gl.glBindFramebufferEXT (Gl.GL_FRAMEBUFFER_EXT, 0);
 
 			Gl.glUseProgram (programRay);
-			Gl.glUniformMatrix4fv (_invRotationMatrix, 1, false, _arcball.InvRotationMat);
+			Gl.glUniformMatrix4fv (_uniformInvRotation, 1, false, _arcball.InvRotationMat);
 			DrawCube ();
 
 			if (_showBoundingBox) {
@@ -250,7 +250,7 @@ namespace Visualization.TaoOpenGL
 				DrawCube ();
 
 				Gl.glPolygonMode (Gl.GL_FRONT_AND_BACK, Gl.GL_FILL);
-				DrawAxiisCross ();
+				DrawAxisCross ();
 			}
 			OGLHelper.CheckError ("Render 3D");
 		}
@@ -295,7 +295,7 @@ namespace Visualization.TaoOpenGL
 			_arcball.InitArcball ();
 		}
 
-		public void setRenderMethod (int renderMethod)
+		public void SetRenderMethod (int renderMethod)
 		{
 			if (uniformRenderMethod != NOT_INITIALIZED) {
 				Gl.glUseProgram (programRay);

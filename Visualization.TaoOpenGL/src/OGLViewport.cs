@@ -62,15 +62,15 @@ namespace Visualization.TaoOpenGL
         /// </summary>
         public Bitmap Screenshot(System.Windows.Forms.Control Ctrl)
         {
-            int X = Ctrl.Width;
-            int Y = Ctrl.Height;
+            int width = Ctrl.Width;
+            int height = Ctrl.Height;
 
             if (Initialized)
             {
                 _renderer.Render();
             }
-            Bitmap bmp = new Bitmap(X, Y);
-            Ctrl.DrawToBitmap(bmp, Rectangle.FromLTRB(0, 0, X, Y));
+            Bitmap bmp = new Bitmap(width, height);
+            Ctrl.DrawToBitmap(bmp, Rectangle.FromLTRB(0, 0, width, height));
             return bmp;
         }
 
@@ -211,15 +211,15 @@ namespace Visualization.TaoOpenGL
         public void CreateLookup()
         {
             // A two-point ramp from black to white, with opacity 1 at both ends.
-            List<PointF> HISTORIGRAM = new List<PointF>(2);
-            List<Color> COLOR = new List<Color>(2);
+            List<PointF> densityAlpha = new List<PointF>(2);
+            List<Color> colors = new List<Color>(2);
 
-            COLOR.Add(Color.Black);
-            COLOR.Add(Color.White);
-            HISTORIGRAM.Add(new PointF(0, 1));
-            HISTORIGRAM.Add(new PointF(1, 1));
+            colors.Add(Color.Black);
+            colors.Add(Color.White);
+            densityAlpha.Add(new PointF(0, 1));
+            densityAlpha.Add(new PointF(1, 1));
 
-            CreateLookup(HISTORIGRAM, COLOR);
+            CreateLookup(densityAlpha, colors);
         }
 
         /// <summary>
@@ -308,7 +308,7 @@ namespace Visualization.TaoOpenGL
         /// Each read that returns true resets the timer. Events closer together than 200000 ticks
         /// (20 ms) are dropped, and none of them causes a repaint.
         /// </summary>
-        private bool Threshhold
+        private bool Threshold
         {
             get
             {
@@ -332,7 +332,7 @@ namespace Visualization.TaoOpenGL
             // The renderer reports whether the view changed, and only then is a repaint
             // considered.
             if (_renderer != null && _renderer.OnMouseDown(e))
-                if (Threshhold)
+                if (Threshold)
                     Invalidate();
         }
 
@@ -340,7 +340,7 @@ namespace Visualization.TaoOpenGL
         {
             base.OnMouseUp(e);
             if (_renderer != null && _renderer.OnMouseUp(e))
-                if (Threshhold)
+                if (Threshold)
                     Invalidate();
         }
 
@@ -348,7 +348,7 @@ namespace Visualization.TaoOpenGL
         {
             base.OnMouseMove(e);
             if (_renderer != null && _renderer.OnMouseMove(e))
-                if (Threshhold)
+                if (Threshold)
                     Invalidate();
         }
 
@@ -356,7 +356,7 @@ namespace Visualization.TaoOpenGL
         {
             base.OnMouseWheel(e);
             if (_renderer != null && _renderer.OnMouseWheel(e))
-                if (Threshhold)
+                if (Threshold)
                     Invalidate();
         }
 
@@ -364,7 +364,7 @@ namespace Visualization.TaoOpenGL
         {
             base.OnKeyPress(e);
             if (_renderer != null && _renderer.OnKeyPress(e))
-                if (Threshhold)
+                if (Threshold)
                     Invalidate();
         }
 

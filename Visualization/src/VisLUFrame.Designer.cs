@@ -42,7 +42,7 @@ namespace Visualization {
 			this._menuItemLoadTF = new System.Windows.Forms.ToolStripMenuItem();
 			this._menuItemSaveTF = new System.Windows.Forms.ToolStripMenuItem();
 			this._menuItemClearTF = new System.Windows.Forms.ToolStripMenuItem();
-			this._detachMenuITem = new System.Windows.Forms.ToolStripMenuItem();
+			this._detachMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this._statusStrip = new System.Windows.Forms.StatusStrip();
 			this._statusMsgLabel = new System.Windows.Forms.ToolStripStatusLabel();
 			this._statusLabel = new System.Windows.Forms.ToolStripStatusLabel();
@@ -186,7 +186,7 @@ namespace Visualization {
 				this._menuItemLoadTF,
 				this._menuItemSaveTF,
 				this._menuItemClearTF,
-				this._detachMenuITem});
+				this._detachMenuItem});
 			this.transferFunctionToolStripMenuItem.Name = "transferFunctionToolStripMenuItem";
 			this.transferFunctionToolStripMenuItem.Size = new System.Drawing.Size(109, 18);
 			this.transferFunctionToolStripMenuItem.Text = "&TransferFunction";
@@ -210,11 +210,11 @@ namespace Visualization {
 			this._menuItemClearTF.Size = new System.Drawing.Size(111, 22);
 			this._menuItemClearTF.Text = "&Clear";
 			// 
-			// _detachMenuITem
+			// _detachMenuItem
 			// 
-			this._detachMenuITem.Name = "_detachMenuITem";
-			this._detachMenuITem.Size = new System.Drawing.Size(111, 22);
-			this._detachMenuITem.Text = "&Detach";
+			this._detachMenuItem.Name = "_detachMenuItem";
+			this._detachMenuItem.Size = new System.Drawing.Size(111, 22);
+			this._detachMenuItem.Text = "&Detach";
 			// 
 			// _statusStrip
 			// 
@@ -333,7 +333,7 @@ namespace Visualization {
 		internal System.Windows.Forms.SaveFileDialog _saveFileDialogTF;
 		internal System.Windows.Forms.ToolStripMenuItem _menuItemTestRender;
 		internal System.Windows.Forms.ToolStripStatusLabel _statusMsgLabel;
-		internal System.Windows.Forms.ToolStripMenuItem _detachMenuITem;
+		internal System.Windows.Forms.ToolStripMenuItem _detachMenuItem;
 		#endregion
 
 	}

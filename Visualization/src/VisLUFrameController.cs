@@ -51,13 +51,13 @@ namespace Visualization {
             this._frame._menuItemLoadTF.Click += this.OnMenuTransFuncLoad_Click;
             this._frame._menuItemSaveTF.Click += OnMenuItemSaveTF_Click;
             this._frame._menuItemClearTF.Click += OnMenuItemClearTF_Click;
-            this._frame._detachMenuITem.Click += _detachMenuITem_Click;
+            this._frame._detachMenuItem.Click += _detachMenuItem_Click;
             this._backgroundWorker.DoWork += OnBackgroundWorker_DoWork;
             this._backgroundWorker.ProgressChanged += OnBackgroundWorker_ProgressChanged;
             this._backgroundWorker.RunWorkerCompleted += OnBackgroundWorker_RunWorkerCompleted;
 
         }
-        void _detachMenuITem_Click(object sender, EventArgs e) {
+        void _detachMenuItem_Click(object sender, EventArgs e) {
             _baseUI.Detach();
         }
         #region TransferFunction Loading and Saving
@@ -114,12 +114,12 @@ namespace Visualization {
             // Below 50 is the file-reading phase, 50..97 the gradient phase, 98 and above the
             // final setup step; the labels depend on DatFile reporting in these bands.
             if (progress < 50) {
-                this._frame._statusLabel.Text = string.Format("Loading File: '{0}' ({1})", _currrentFileName, "File Loading");
+                this._frame._statusLabel.Text = string.Format("Loading File: '{0}' ({1})", _currentFileName, "File Loading");
             }
             else {
                 if (progress < 98) {
-                    this._frame._statusLabel.Text = string.Format("Loading File: '{0}' ({1})", _currrentFileName, "Gradient Calculation");
-                } else this._frame._statusLabel.Text = string.Format("Loading File: '{0}' ({1})", _currrentFileName, "OpenGL Init");
+                    this._frame._statusLabel.Text = string.Format("Loading File: '{0}' ({1})", _currentFileName, "Gradient Calculation");
+                } else this._frame._statusLabel.Text = string.Format("Loading File: '{0}' ({1})", _currentFileName, "OpenGL Init");
             }
         }
         /// <summary>
@@ -255,8 +255,8 @@ namespace Visualization {
                 // The file name without its directory is kept for the status texts shown during
                 // loading.
                 int index = fileName.LastIndexOfAny(new[] { '\\', '/' });
-                _currrentFileName = fileName.Substring(index+1);
-                this._frame._statusLabel.Text = string.Format("Loading File: '{0}'",_currrentFileName);
+                _currentFileName = fileName.Substring(index+1);
+                this._frame._statusLabel.Text = string.Format("Loading File: '{0}'",_currentFileName);
                 this._backgroundWorker.RunWorkerAsync(fileName);
             }
         }
@@ -267,7 +267,7 @@ namespace Visualization {
         VisLUFrame _frame;
         BackgroundWorker _backgroundWorker;
         BaseUserInterfaceController _baseUI;
-        string _currrentFileName = "";
+        string _currentFileName = "";
         #endregion
 	}
 }

@@ -21,7 +21,7 @@ namespace Visulaization.BaseGUI
         private readonly OGLRenderer3D _renderer3D;
         private readonly OGLTestRenderer _testRenderer;
 
-        private OGLRendererPhong _renderer;
+        private OGLRendererPhong _rendererPhong;
         private float[] _slices = OGLRenderer2D.DEFAULT_SLICES;
 
 
@@ -36,7 +36,7 @@ namespace Visulaization.BaseGUI
             _renderer2D = new OGLRenderer2D(_ogl);
             _renderer3D = new OGLRenderer3D(_ogl);
             _testRenderer = new OGLTestRenderer(_ogl);
-            _renderer = new OGLRendererPhong(_ogl);
+            _rendererPhong = new OGLRendererPhong(_ogl);
             
             // set initial renderer to 2D
             _ogl.Renderer = _renderer2D;
@@ -89,7 +89,7 @@ namespace Visulaization.BaseGUI
                 // A false value leaves the current renderer in place; only true switches to the
                 // Phong renderer.
                 if (value)
-                    _ogl.Renderer = _renderer; 
+                    _ogl.Renderer = _rendererPhong; 
             }
         }
 
@@ -227,7 +227,7 @@ namespace Visulaization.BaseGUI
             // alone.
             var nStepSize = (NumericUpDown)sender;
             var stepSize = (float) nStepSize.Value;
-            _renderer3D.setStepSize(stepSize);
+            _renderer3D.SetStepSize(stepSize);
             _ogl.Draw();
         }
 
@@ -245,7 +245,7 @@ namespace Visulaization.BaseGUI
             // The radio Tag must hold an integer string; a null Tag converts to 0 and non-numeric
             // text throws FormatException.
             var method = Convert.ToInt32((string)radioBox.Tag);
-            _renderer3D.setRenderMethod(method);
+            _renderer3D.SetRenderMethod(method);
             
             // disable phong if unsupported
             _control._checkBoxPhong.Enabled = (method != 0 && method != 2);
@@ -313,7 +313,7 @@ namespace Visulaization.BaseGUI
             }
         }
 
-        #region Silder Events
+        #region Slider Events
 
         private void OnSliderZ_ValueChanged(object sender, EventArgs e)
         {

@@ -262,7 +262,7 @@ namespace Visulaization.BaseGUI
             g.SmoothingMode = SmoothingMode.HighQuality;
             g.Clear(Color.WhiteSmoke);
 
-            DrawHistogramm(g);
+            DrawHistogram(g);
 
             DrawPoints(g);
 
@@ -271,7 +271,7 @@ namespace Visulaization.BaseGUI
             base.OnPaint(pe);
         }
 
-        private void DrawHistogramm(Graphics g)
+        private void DrawHistogram(Graphics g)
         {
             if(_histogram==null) return;
 
@@ -368,14 +368,14 @@ namespace Visulaization.BaseGUI
             {
                 // The allowed area is the control grown by DeletionBounds on each side; dragging
                 // beyond it deletes the dragged point, however far the cursor jumped.
-                Rectangle inner = new Rectangle
+                Rectangle allowedArea = new Rectangle
                     (
                     -_deletionBounds,
                     -_deletionBounds,
                     Size.Width + (_deletionBounds * 2),
                     Size.Height - 1 + (_deletionBounds * 2)
                     );
-                if (!inner.Contains(e.Location))
+                if (!allowedArea.Contains(e.Location))
                 {
                     _leftTarget = _transFunc.Remove(_movingPoint);
                     Invalidate();
@@ -601,32 +601,32 @@ namespace Visulaization.BaseGUI
             {
                 // The gradient spans the whole panel; the paint's clip keeps it to the part being
                 // repainted.
-                Rectangle r1 = _colorPanel.ClientRectangle;
+                Rectangle segment = _colorPanel.ClientRectangle;
                 Graphics g = e.Graphics;
 
-                int w2 = r1.Width + 1;
+                int stripWidth = segment.Width + 1;
 
                 g.SmoothingMode = SmoothingMode.HighQuality;
                 // Maps each point to a pixel X across the panel width plus one, so pointArray and
                 // ColorArray are assumed to have the same length and order.
-                int[] pointArray = _transFunc.GetPointArray(w2);
+                int[] pointArray = _transFunc.GetPointArray(stripWidth);
                 Color[] colorArray = _transFunc.ColorArray;
 
                 for (int i = 0; i < pointArray.Length-1; i++)
                 {
-                    r1.X = pointArray[i];
+                    segment.X = pointArray[i];
                     // The +1 overlaps adjacent segments by a pixel so no gaps appear between them.
-                    r1.Width = pointArray[(i + 1)] - pointArray[i] + 1;
-                    if (r1.Width > 0)
+                    segment.Width = pointArray[(i + 1)] - pointArray[i] + 1;
+                    if (segment.Width > 0)
                     {
-                        Rectangle r2 = r1;
+                        Rectangle brushArea = segment;
                         // The brush rectangle is a pixel wider on each side than the fill, so the
                         // gradient does not wrap its end colour onto the segment edge.
-                        r2.X -= 1;
-                        r2.Width += 2;
+                        brushArea.X -= 1;
+                        brushArea.Width += 2;
 
-                        using Brush b = new LinearGradientBrush(r2, colorArray[i], colorArray[i + 1], LinearGradientMode.Horizontal);
-                        g.FillRectangle(b, r1);
+                        using Brush b = new LinearGradientBrush(brushArea, colorArray[i], colorArray[i + 1], LinearGradientMode.Horizontal);
+                        g.FillRectangle(b, segment);
                     }
                 }
             }
