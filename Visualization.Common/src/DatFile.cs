@@ -225,8 +225,7 @@ namespace Visualization.Common
             y = Math.Min(Math.Max(y, 0), _sizeY - 1);
             z = Math.Min(Math.Max(z, 0), _sizeZ - 1);
 
-            float value = data[x, y, z];
-            return value;
+            return data[x, y, z];
         }
 
         public String FileNameFullPath

@@ -124,7 +124,7 @@ namespace Visualization.Common
                     // Rescales by the largest transformed value under 0.07 and caps the result at
                     // 1. If no value falls under 0.07, oldmax stays 0, and every positive value
                     // divides to infinity and is capped at 1.
-                    array[i] = (float)Math.Min((((float)array[i])/oldmax),1);
+                    array[i] = Math.Min(array[i]/oldmax, 1);
 
                 }
             }

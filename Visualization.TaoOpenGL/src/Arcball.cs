@@ -129,8 +129,8 @@ namespace Visualization.TaoOpenGL
             {
                 // The pan is scaled by zoom, so drags move farther when the view is zoomed out.
                 // The Y sign flips because screen Y points down.
-                panX = ((float)(pressX - x) / width) * zoom;
-                panY = ((float)(pressY - y) / height) * -zoom;
+                panX = ((pressX - x) / width) * zoom;
+                panY = ((pressY - y) / height) * -zoom;
                 return true;
             }
             return false;

@@ -32,7 +32,7 @@ namespace Visualization.TaoOpenGL
 			
 			Gl.glMatrixMode (Gl.GL_PROJECTION);
 			Gl.glLoadIdentity ();
-			Tao.OpenGl.Glu.gluPerspective (45.0f, (double) Width / (double) nHeight, 0.1, 100.0);
+			Tao.OpenGl.Glu.gluPerspective (45.0f, (double) Width / nHeight, 0.1, 100.0);
 			
 			Gl.glMatrixMode (Gl.GL_MODELVIEW);
 			Gl.glLoadIdentity ();

@@ -143,9 +143,9 @@ namespace Visualization.TaoOpenGL
             sizeZ = (UInt16)datFile.SizeZ;
             // Rounds each size up to the next power of two, for example 100 becomes 128 and 64
             // stays 64. A size of 0 gives a log of negative infinity and so a size of 0.
-            texSizeX = (int)Math.Pow(2, Math.Ceiling(Math.Log((float)sizeX) / Math.Log(2)));
-            texSizeY = (int)Math.Pow(2, Math.Ceiling(Math.Log((float)sizeY) / Math.Log(2)));
-            texSizeZ = (int)Math.Pow(2, Math.Ceiling(Math.Log((float)sizeZ) / Math.Log(2)));
+            texSizeX = (int)Math.Pow(2, Math.Ceiling(Math.Log(sizeX) / Math.Log(2)));
+            texSizeY = (int)Math.Pow(2, Math.Ceiling(Math.Log(sizeY) / Math.Log(2)));
+            texSizeZ = (int)Math.Pow(2, Math.Ceiling(Math.Log(sizeZ) / Math.Log(2)));
             // Gradients live on texture unit 3, volume density on unit 0 and the lookup on unit 1.
             // The renderer's samplers must match these units. A previous file's texture is freed.
             Gl.glActiveTexture(Gl.GL_TEXTURE3);
@@ -180,9 +180,9 @@ namespace Visualization.TaoOpenGL
             sizeX = (UInt16)datFile.SizeX;
             sizeY = (UInt16)datFile.SizeY;
             sizeZ = (UInt16)datFile.SizeZ;
-            texSizeX = (int)Math.Pow(2, Math.Ceiling(Math.Log((float)sizeX) / Math.Log(2)));
-            texSizeY = (int)Math.Pow(2, Math.Ceiling(Math.Log((float)sizeY) / Math.Log(2)));
-            texSizeZ = (int)Math.Pow(2, Math.Ceiling(Math.Log((float)sizeZ) / Math.Log(2)));
+            texSizeX = (int)Math.Pow(2, Math.Ceiling(Math.Log(sizeX) / Math.Log(2)));
+            texSizeY = (int)Math.Pow(2, Math.Ceiling(Math.Log(sizeY) / Math.Log(2)));
+            texSizeZ = (int)Math.Pow(2, Math.Ceiling(Math.Log(sizeZ) / Math.Log(2)));
 
             Gl.glActiveTexture(Gl.GL_TEXTURE0);
             if (texture != -1) Gl.glDeleteTextures(1, ref texture);

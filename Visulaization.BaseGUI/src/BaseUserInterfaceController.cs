@@ -248,10 +248,10 @@ namespace Visulaization.BaseGUI
             _renderer3D.SetRenderMethod(method);
             
             // disable phong if unsupported
-            _control._checkBoxPhong.Enabled = (method != 0 && method != 2);
-            // enable step size only for method 2
-            _control._numericStepSize.Enabled = (method == 2);
-            _control._avgLabel.Enabled = (method == 2);
+            _control._checkBoxPhong.Enabled = (method != OGLRenderer3D.MIP && method != OGLRenderer3D.AVG);
+            // enable step size only for AVG
+            _control._numericStepSize.Enabled = (method == OGLRenderer3D.AVG);
+            _control._avgLabel.Enabled = (method == OGLRenderer3D.AVG);
 
             _ogl.Draw();
         }
@@ -322,7 +322,7 @@ namespace Visulaization.BaseGUI
 
             // The slider value is scaled down by 1000, so a value of 500 gives a slice position of
             // 0.5. The whole array is passed on so the other two axes keep their positions.
-            _slices[2] = _control._sliderZ.Value / 1000.0f;
+            _slices[IRenderer.Z] = _control._sliderZ.Value / 1000.0f;
             _renderer2D.SetSlice(_slices);
             _ogl.Draw();
         }
@@ -332,7 +332,7 @@ namespace Visulaization.BaseGUI
             if (!_ogl.FileLoaded)
                 return;
 
-            _slices[1] = _control._sliderY.Value / 1000.0f;
+            _slices[IRenderer.Y] = _control._sliderY.Value / 1000.0f;
             _renderer2D.SetSlice(_slices);
             _ogl.Draw();
         }
@@ -342,7 +342,7 @@ namespace Visulaization.BaseGUI
             if (!_ogl.FileLoaded)
                 return;
 
-            _slices[0] = _control._sliderX.Value / 1000.0f;
+            _slices[IRenderer.X] = _control._sliderX.Value / 1000.0f;
             _renderer2D.SetSlice(_slices);
             _ogl.Draw();
         }

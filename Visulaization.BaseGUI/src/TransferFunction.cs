@@ -272,19 +272,18 @@ namespace Visulaization.BaseGUI
             if (obj == null || !(obj is TransferFunction))
                 return false;
 
-            TransferFunction tf1 = (TransferFunction)this;
             TransferFunction tf2 = (TransferFunction)obj;
 
             // Only the other function is checked with IsValid. Points are compared by position in
             // their sorted order.
-            if (tf1.Count != tf2.Count || !tf2.IsValid)
+            if (Count != tf2.Count || !tf2.IsValid)
                 return false;
 
-            for (int i = 0; i < tf1._points.Count; ++i)
+            for (int i = 0; i < _points.Count; ++i)
             {
                 // Colours are compared by ARGB value, so a named colour and an unnamed one with
                 // the same value count as equal.
-                if (tf1._points[i] != tf2._points[i] || tf1._colors[i].ToArgb() != tf2._colors[i].ToArgb())
+                if (_points[i] != tf2._points[i] || _colors[i].ToArgb() != tf2._colors[i].ToArgb())
                     return false;
             }
 

@@ -197,13 +197,12 @@ namespace Visulaization.BaseGUI
         private bool GetMainForm(out ITransFuncLoadSaveDialog mainForm) 
         {
             mainForm = null;
-            Object fObj = this.FindForm();
-            if (fObj == null)
+            System.Windows.Forms.Form form = this.FindForm();
+            if (form == null)
             {
                 return false;
             }
 
-            System.Windows.Forms.Form form = (System.Windows.Forms.Form) fObj;
             if (form.Tag != null && form.Tag is ITransFuncLoadSaveDialog)
             {
                 mainForm = (ITransFuncLoadSaveDialog) form.Tag;
@@ -222,7 +221,7 @@ namespace Visulaization.BaseGUI
                 // downward; for example (0.25, 0.2) shows density 1024 and opacity 0.800.
                 SetStatusMsg(string.Format("Transfer Function: Point {0}/{1} (Density: {2,4:f0} | Opacity {3:f3})",
                     pIndex + 1, _transFunc.Count,
-                    point.X * 4096f,
+                    point.X * DatFile.MAX_DENSITY,
                     1f - point.Y));                
             }
         }
@@ -358,7 +357,7 @@ namespace Visulaization.BaseGUI
             {
                 _leftTarget = false;
 
-                PointF pointF = new PointF((float)e.X / (float)Size.Width, (float)e.Y / (float)Size.Height);
+                PointF pointF = new PointF((float)e.X / Size.Width, (float)e.Y / Size.Height);
                 _transFunc.AddWithLastColor(pointF);
                 OnMouseDown(e);
 
@@ -387,8 +386,8 @@ namespace Visulaization.BaseGUI
                     // Remove fails when no drag is active because _movingPoint holds the sentinel.
                     if (_transFunc.Remove(_movingPoint))
                     {
-                        _movingPoint.X = (float)e.X / (float)Size.Width;
-                        _movingPoint.Y = (float)e.Y / (float)Size.Height;
+                        _movingPoint.X = (float)e.X / Size.Width;
+                        _movingPoint.Y = (float)e.Y / Size.Height;
                         _transFunc.AddWithLastColor(_movingPoint);
 
                         Invalidate();
@@ -504,7 +503,7 @@ namespace Visulaization.BaseGUI
         {
             if (e.Button.Equals(MouseButtons.Left))
             {
-                PointF pointF = new PointF((float)e.X / (float)Size.Width, (float)e.Y / (float)Size.Height);
+                PointF pointF = new PointF((float)e.X / Size.Width, (float)e.Y / Size.Height);
                 _transFunc.Add(pointF);
                 base.OnMouseDoubleClick(e);
                 Invalidate();
@@ -533,8 +532,8 @@ namespace Visulaization.BaseGUI
         {
             return new PointF()
             {
-                X = (float)Size.Width * point.X,
-                Y = (float)Size.Height * point.Y,
+                X = Size.Width * point.X,
+                Y = Size.Height * point.Y,
             };
         }
 
@@ -546,8 +545,8 @@ namespace Visulaization.BaseGUI
         {
             return new Rectangle()
             {
-                X = (int)((float)Size.Width * point.X - ((float)size / 2f)),
-                Y = (int)((float)Size.Height * point.Y - ((float)size / 2f)),
+                X = (int)(Size.Width * point.X - size / 2f),
+                Y = (int)(Size.Height * point.Y - size / 2f),
                 Width = size,
                 Height = size,
             };
@@ -562,8 +561,6 @@ namespace Visulaization.BaseGUI
             {
                 if (Point2ScreenRect(point, RECT_SIZE).Contains(p))
                 {
-                    int idx = _transFunc.IndexOf(point);
-
                     if (_transFunc.Remove(point))
                     {
                         Invalidate();
