@@ -107,7 +107,7 @@ namespace Visualization.TaoOpenGL
 		/// </summary>
 		private void SetupShaders ()
 		{
-			if (programRay != NOT_INITIALIZED || programRay != NOT_INITIALIZED) {
+			if (programRay != NOT_INITIALIZED || programCube != NOT_INITIALIZED) {
 				Gl.glDeleteProgram (programRay);
 				Gl.glDeleteProgram (programCube);
 			}
